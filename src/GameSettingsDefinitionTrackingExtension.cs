@@ -1,0 +1,24 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public static class GameSettingsDefinitionTrackingExtension {
+    /// <summary>
+    /// Returns the first definition whose name matches exactly; false when the "tracking" list is
+    /// absent or nothing matches, leaving definition untouched.
+    /// </summary>
+    public static bool GetIxveroItem(this GameSettingsDefinition settings, ref IxveroItem definition, string name) {
+        List<IxveroItemDefinition> limits = new List<IxveroItemDefinition>();
+        
+        if (!settings.data.Get<IxveroItemDefinition>("tracking", ref limits))
+            return false;
+        
+        foreach (IxveroItemDefinition limitData in limits) {
+            if (limitData.name == name) {
+                definition = limitData;
+                return true;
+            }
+        }
+        
+        return false;
+    }
+}
