@@ -25,7 +25,7 @@ public class IxveroButton : IxveRoBehaviour {
     }
     
     void HandleInputAction(InputElement element, InputElement.InputAction action, IInput input) {
-        if (action == InputElement.InputAction.Up) {
+        if (action == InputElement.InputAction.UP) {
             Ixvero.Track(definition);
             Destroy(this);
         }

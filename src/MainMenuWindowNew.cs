@@ -583,7 +583,7 @@ public class MainMenuWindowNew : Window
     {
         AlertGroupDefinition alertGroupDefinition = new AlertGroupDefinition();
         // The alert group is filled in only when the settings define an alert with this name.
-        if (GameSettingsDefinitionAlertExtension.GetAlert(GameSettings.instance.definition, out alertGroupDefinition, stringToPass))
+        if (GameSettingsDefinitionAlertExtension.GetAlert(GameSettings.instance.definition, ref alertGroupDefinition, stringToPass))
         {
             Alerts.TryTriggerAlert(alertGroupDefinition);
         }

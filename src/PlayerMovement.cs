@@ -1312,7 +1312,7 @@ public class PlayerMovement : MonoBehaviour
                                 {
                                     if(feetPos.position.x < floorManager.obstaclesInScene[i].objXb)
                                     {
-                                        if(floorManager.obstaclesInScene[i].objectType == InGameObject.ObjectType.SAW || floorManager.obstaclesInScene[i].objectType == InGameObject.ObjectType.ROCK)  
+                                        if(floorManager.obstaclesInScene[i].objectType == InGameObject.ObjectType.STANDINGPILLAR || floorManager.obstaclesInScene[i].objectType == InGameObject.ObjectType.ROCK)  
                                         {
                                             if(feetPos.position.y < floorManager.obstaclesInScene[i].objY)
                                             {          
