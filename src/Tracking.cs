@@ -55,7 +55,7 @@ public static class Tracking
 	}
 
 	/// <summary>
-	/// Both strings are written to stringParamOne, so only stringToPass2 reaches the tracked item.
+	/// The first string is sent in stringParamOne, the second in stringParamTwo.
 	/// </summary>
 	public static void TrackThisWithTwoStrings(string trackingName, string stringToPass1, string stringToPass2)
 	{
@@ -64,7 +64,7 @@ public static class Tracking
 		if(GameSettings.instance.definition.GetIxveroItem(ref newRaw, trackingName))
 		{
 			newRaw.stringParamOne = stringToPass1;			
-			newRaw.stringParamOne = stringToPass2;			
+			newRaw.stringParamTwo = stringToPass2;			
 			Ixvero.Track(newRaw);
 		}
 	}

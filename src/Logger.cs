@@ -1,0 +1,6 @@
+namespace junglejoelogger
+{
+	public class Logger
+	{
+	}
+}

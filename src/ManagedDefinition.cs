@@ -1,0 +1,5 @@
+[System.Serializable]
+public class ManagedDefinition<TEnum>
+{
+	public TEnum type;
+}

@@ -1,0 +1,5 @@
+public class RemoteAction
+{
+	public string type;
+	public string url;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StaticScript : MonoBehaviour
+{
+	protected virtual void Awake()
+	{
+		DontDestroyOnLoad(gameObject);
+	}
+}

@@ -1,0 +1,10 @@
+public enum UpgradeType
+{
+	BIRD,
+	HEART,
+	PIG,
+	VOODOO,
+	EXTRASPEAR,
+	LAVABOOTS,
+	MAGICSPEAR
+}
