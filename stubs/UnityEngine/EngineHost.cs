@@ -23,6 +23,11 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			foreach (GameObject go in gameObjects.ToArray()) {
+				if (!go.destroyed && go.transform.parent == null) {
+					DestroyNow(go);
+				}
+			}
 			foreach (Object o in live) {
 				o.destroyed = true;
 			}

@@ -11,11 +11,11 @@ namespace UnityEngine
 		static Dictionary<string, object> values = new Dictionary<string, object>();
 		static string loadedFrom;
 
-		// The file of the folder named by GAME_PREFS_DIR (else the current one), read again when that changes.
+		// The file of the folder named by GAME_PREFS_DIR (else the program's own), read again when that changes.
 		static string Current()
 		{
 			string dir = Environment.GetEnvironmentVariable("GAME_PREFS_DIR");
-			string file = Path.Combine(string.IsNullOrEmpty(dir) ? Directory.GetCurrentDirectory() : dir, "playerprefs.json");
+			string file = Path.Combine(string.IsNullOrEmpty(dir) ? AppContext.BaseDirectory : dir, "playerprefs.json");
 			if (file != loadedFrom) {
 				loadedFrom = file;
 				values.Clear();
