@@ -82,6 +82,9 @@ public class CharacterManager : MonoBehaviour {
 		characterInGame.transform.parent = inGameCharacterParent.transform;
 		
 		playerMovement.SetupCharacter(characterSelected);
+		if(playerMovement.dallenexOpponentScoreCalculator.timedGhostPlayer != null) {
+			dallenexFaceManager.AddCharFaceToBox();
+		}
 		
 		moveSideways2.StartCoroutine("WaitOneFrame");
 	}

@@ -916,23 +916,9 @@ public class GameWindow : Window
 		}
 	}
 	
-	/// <summary>
-	/// Until a run has started, this starts one on the first late update.
-	/// </summary>
 	private void LateUpdate()
 	{
-		if(!startedPlaying) {
-			StartPlaying();
-		}
-		
-		
 		DisableSexChoiceArrow();
-		
-		
-		// Sends a synthetic UP every frame. It has an effect only while the single upgrades screen
-		// is shown: it then either starts the run, when all chosen upgrades are affordable, or
-		// reopens that screen.
-		PlayFromUpgradesButton(null, InputElement.InputAction.UP, null);
 	}
 	
 	private void RightButton(InputElement element, InputElement.InputAction action, IInput input)

@@ -900,7 +900,7 @@ public class PlayerMovement : MonoBehaviour
         birdUpgrade = boughtBirdUpgrade;
         extraSpearUpgrade = boughtExtraSpearUpgrade;
         lavaBootsUpgrade = boughtLavaBootsUpgrade;
-        magicSpearUpgrade = true;
+        magicSpearUpgrade = boughtMagicSpearUpgrade;
         resurrectionUpgrade = boughtResurrectionUpgrade;
         #endregion
 

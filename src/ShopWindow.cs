@@ -82,12 +82,9 @@ public class ShopWindow : MonoBehaviour
         this.noBtn.inputAction -= this.NoButton;
     }
 
-    /// <summary>
-    /// Unlike the other buttons, button 1 still responds while the dialog is open.
-    /// </summary>
     private void Button1(InputElement element, InputElement.InputAction action, IInput input)
     {
-        if (action == InputElement.InputAction.DOWN)
+        if (action == InputElement.InputAction.DOWN && !this.showingDialogBox)
         {
             this.Button1Action();
         }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The upgrades shop. GameWindow holds two: on the single screen the item buttons choose upgrades
 /// for the next run, paid in coins when it starts; on the unlimited screen they buy an upgrade for
-/// good with gems. Buttons 1-7 follow UpgradeType, button 8 switches between the two screens.
+/// good with gems. Buttons 1-7 follow UpgradeType; button 8 on the single screen opens the unlimited one.
 /// </summary>
 public class ShopWindowUpgrades : ShopWindow
 {
@@ -84,12 +84,7 @@ public class ShopWindowUpgrades : ShopWindow
 
 	protected override void Button8Action()
 	{
-		if (onUnlimScreen)
-		{
-			gameWindow.OpenScreen("singleUpgradesScreen");
-			gameWindow.shopWindowUpgradesSingle.SetWhichUpgradesHaveBeenBoughtUnlimited();
-		}
-		else
+		if (!onUnlimScreen)
 		{
 			gameWindow.OpenScreen("unlimUpgradesScreen");
 		}
@@ -104,21 +99,16 @@ public class ShopWindowUpgrades : ShopWindow
 			PlayerPrefs.SetInt(unlimKeys[upgradeOffered], 1);
 			ChangeWoodenDialogBoxState(false, false, true);
 
-			SetWhichUpgradesHaveBeenBoughtUnlimited();
-			if (gameWindow.shopWindowUpgradesSingle != this)
-			{
-				gameWindow.shopWindowUpgradesSingle.SetWhichUpgradesHaveBeenBoughtUnlimited();
-				gameWindow.shopWindowUpgradesSingle.SetActiveTicks();
-				gameWindow.shopWindowUpgradesSingle.DisplayCostsOfAllUpgrades();
-			}
+			gameWindow.shopWindowUpgradesSingle.SetWhichUpgradesHaveBeenBoughtUnlimited();
+			gameWindow.shopWindowUpgradesSingle.SetActiveTicks();
+			gameWindow.shopWindowUpgradesSingle.DisplayCostsOfAllUpgrades();
 			gameWindow.UpdateGUI();
 		}
-		else if (goToGemsShop || goToCoinsShop)
+		else if (goToGemsShop)
 		{
 			goToGemsShop = false;
-			goToCoinsShop = false;
 			ChangeWoodenDialogBoxState(false, false, true);
-			gameWindow.SetReturnWindow(onUnlimScreen ? GameWindow.ReturnWindows.UNLIMUPGRADES : GameWindow.ReturnWindows.SINGLEUPGRADES);
+			gameWindow.SetReturnWindow(GameWindow.ReturnWindows.UNLIMUPGRADES);
 			gameWindow.OpenIapWindow();
 		}
 	}
@@ -126,7 +116,6 @@ public class ShopWindowUpgrades : ShopWindow
 	protected override void NoButtonAction()
 	{
 		goToGemsShop = false;
-		goToCoinsShop = false;
 		ChangeWoodenDialogBoxState(false, false, true);
 	}
 
@@ -233,14 +222,13 @@ public class ShopWindowUpgrades : ShopWindow
 
 	/// <summary>
 	/// Takes the coins for the chosen upgrades and hands them, with the ones owned for good, to
-	/// the player. Too few coins leaves everything as it was and offers the shop.
+	/// the player. Too few coins leaves everything as it was.
 	/// </summary>
 	public bool CanBuyAllSingleUpgrades()
 	{
 		int coins = PlayerPrefs.GetInt("totalCoins", 0);
 		if (coins < workingPurchaseTotal)
 		{
-			ChangeWoodenDialogBoxState(true, false, false);
 			return false;
 		}
 

@@ -28,13 +28,38 @@ namespace DallenexAPI
 			instance.isLoggedIn = true;
 		}
 
+		// Host only: while holdAnswers is true, answers wait (as on a slow network) until AnswerHeld.
+		public bool holdAnswers;
+		private List<System.Action> held = new List<System.Action>();
+
 		public void HandleRequest<TReq, TRes>(TReq request, RequestCallback<TReq, TRes> callback) where TRes : new()
 		{
-			TRes result = new TRes();
-			RequestState.Result outcome = Answer(request, result);
 			requests.Add(request);
-			EngineHost.Print("Dallenex: " + typeof(TReq).Name + " " + outcome);
-			callback(request, result, new RequestState(outcome));
+			System.Action answer = delegate
+			{
+				TRes result = new TRes();
+				RequestState.Result outcome = Answer(request, result);
+				EngineHost.Print("Dallenex: " + typeof(TReq).Name + " " + outcome);
+				callback(request, result, new RequestState(outcome));
+			};
+			if (holdAnswers)
+			{
+				held.Add(answer);
+			}
+			else
+			{
+				answer();
+			}
+		}
+
+		public void AnswerHeld()
+		{
+			List<System.Action> answers = held;
+			held = new List<System.Action>();
+			foreach (System.Action answer in answers)
+			{
+				answer();
+			}
 		}
 
 		private RequestState.Result Answer(object request, object result)
