@@ -98,7 +98,7 @@ public class VisualHelpersTests : HostTest
 	[Fact]
 	public void PlayerStateHelpers()
 	{
-		GameWindow game = Make<GameWindow>(g => { g.enabled = false; g.characterSelected = 15; });
+		Make<GameWindow>(g => { g.enabled = false; g.characterSelected = 15; });
 		PlayerMovement player = Player();
 		IdleAnimation idle = Make<IdleAnimation>(i => { i.eyesSprite.spriteId = -1; i.maxTimeBetweenBlinks = 1f; });
 		RecycleBackgroundPosition background = Make<RecycleBackgroundPosition>(r => { r.player = player.transform; r.distanceToShift = 300; });
@@ -138,7 +138,7 @@ public class VisualHelpersTests : HostTest
 	public void BlinkingAndZScalesOnTheStartScreen()
 	{
 		Game();
-		PlayerMovement player = Player();
+		Player();
 		IdleAnimation idle = Make<IdleAnimation>(i => {
 			i.black = true;
 			i.minTimeBetweenBlinks = i.maxTimeBetweenBlinks = 1f;
@@ -149,6 +149,7 @@ public class VisualHelpersTests : HostTest
 		Assert.True(Printed("Incorrect lengths of arrays"));
 		Assert.Equal(new Vector3(1, 1, 4), idle.eyesSprite.scale);
 		Assert.Equal(new Vector3(1, 1, 1), idle.lLegSprite.scale);
+		Assert.DoesNotContain(EngineHost.output, l => l.Contains("Exception"));
 		Assert.Equal(idle.rArmSprite.GetSpriteIdByName("Rarm_Open"), idle.rArmSprite.spriteId);
 		Seconds(1.2f);
 		Assert.Equal(idle.eyesSprite.GetSpriteIdByName("eyes_ClosedBlack"), idle.eyesSprite.spriteId);
