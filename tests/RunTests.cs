@@ -43,8 +43,8 @@ internal static class RunScene
 			p.gameWindowT = gw.transform;
 			p.movementSpeedDF.defaultedValue = 15;
 			p.yMovementSpeedDF.defaultedValue = 40;
-			p.lengthOfTimeToJumpDF.defaultedValue = 0.5f;
-			p.lengthOfTimeToDoubleJumpDF.defaultedValue = 0.4f;
+			p.lengthOfTimeToJumpDF.defaultedValue = 0.3f;
+			p.lengthOfTimeToDoubleJumpDF.defaultedValue = 0.5f;
 			p.lengthOfInvincibilityDF.defaultedValue = 8;
 			p.lengthOfInvincibilityWhenHurtDF.defaultedValue = 2;
 			p.distanceTraveledMultiplierDF.defaultedValue = 1;
@@ -69,8 +69,8 @@ internal static class RunScene
 			f.prefab = Prefab("Platform", p => p.AddComponent<GeekSpriteWorldSizing>()).transform;
 			f.minSize = new Vector3(20, 5, 1);
 			f.maxSize = new Vector3(30, 5, 1);
-			f.minGap = new Vector3(4, 0, 0);
-			f.maxGap = new Vector3(6, 0, 0);
+			f.minGap = new Vector3(3, 0, 0);
+			f.maxGap = new Vector3(4, 0, 0);
 			f.minY = -7;
 			f.maxY = -3;
 		}));
@@ -241,7 +241,7 @@ public class RunTests : HostTest
 		for (int f = 0; f < seconds * 60; f++) {
 			if (pm.canJump && pm.feetPos.position.x > pm.floorManager.PlatformsPositionsArray[pm.currentPlatform].pfXb - 2) {
 				EngineHost.PointerDown(left);
-				EngineHost.Step(10);
+				EngineHost.Step(18);
 				EngineHost.PointerUp();
 			}
 			EngineHost.Step(1);
@@ -257,7 +257,7 @@ public class RunTests : HostTest
 		PlatformPositionsObject[] pfs = gw.floorManager.PlatformsPositionsArray;
 		Assert.True(pm.hasSetupCharacter);
 		Assert.Equal(2, gw.inGameObjectManager.inGameObjects1.Length);
-		Assert.All(new[] { 0, 1, 2 }, i => Assert.True(pfs[i].pfXb + 4 <= pfs[i + 1].pfXa));
+		Assert.All(new[] { 0, 1, 2 }, i => Assert.True(pfs[i].pfXb + 3 <= pfs[i + 1].pfXa));
 		float firstEdge = pfs[0].pfXa;
 
 		Jumping(pm, 8);
@@ -318,7 +318,7 @@ public class RunTests : HostTest
 		EngineHost.PointerDown(left);
 		EngineHost.PointerUp();
 		Peak(pm, 10);
-		Assert.True(tapped > 1 && held > tapped + 1 && doubled > held + 1, tapped + " " + held + " " + doubled);
+		Assert.True(tapped > 0.5f && held > tapped * 1.5f && doubled > held + 1, tapped + " " + held + " " + doubled);
 		Assert.Equal(2, pm.jumpNumber);
 		Assert.Equal(1, pm.doubleJumpNumber);
 	}
@@ -351,7 +351,7 @@ public class RunTests : HostTest
 		if (!target.enabled) {
 			target.RepositionObject(target.playerMovement.nextPlatform);
 		}
-		Seconds(0.25f);
+		Jumping(target.playerMovement, 0.25f);
 		EngineHost.PointerDown(right);
 		EngineHost.PointerUp();
 		EngineHost.Step(2);

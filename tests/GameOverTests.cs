@@ -1,0 +1,92 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class GameOverTests : HostTest
+{
+	static void Until(Func<bool> shown)
+	{
+		for (int f = 0; f < 600 && !shown(); f++) {
+			EngineHost.Step(1);
+		}
+		Assert.True(shown());
+	}
+
+	[Fact]
+	public void Instructions()
+	{
+		GameWindow gw = RunScene.Play();
+		PlayerMovement pm = gw.playerMovement;
+		Assert.True(pm.instructionsOn);
+		Until(() => gw.showingInstructions1Left);
+		float x = pm.transform.position.x;
+		Seconds(1);
+		Assert.True(pm.gamePaused && gw.instructionsGui1Right[0].active);
+		Assert.Equal(x, pm.transform.position.x);
+		Tap(gw.pauseBtn);
+		Assert.False(gw.pauseMenuGui[0].active);
+		Tap(gw.instructionsBtnLeft1);
+		Assert.True(pm.gamePaused);
+		Tap(gw.instructionsBtnRight1);
+		Assert.False(pm.gamePaused);
+
+		Until(() => gw.showingInstructions2);
+		Assert.True(pm.gamePaused && gw.instructionsGuiThumb[0].active);
+		Tap(gw.instructionsBtnLeft2);
+		Until(() => gw.showingInstructions3);
+		Assert.Equal(1, pm.jumpNumber);
+		Tap(gw.instructionsBtnLeft3);
+		Until(() => gw.showingInstructions4);
+		Assert.Equal(1, pm.doubleJumpNumber);
+		Tap(gw.instructionsBtnRight4);
+		Until(() => gw.showingInstructions5);
+		Assert.Equal(0, pm.numberOfSpears);
+		Tap(gw.instructionsBtnLeft4);
+		Until(() => gw.showingInstructions6);
+		Tap(gw.instructionsBtnLeft5);
+		Until(() => !pm.instructionsOn);
+		Assert.Equal(0, PlayerPrefs.GetInt("instructions", 1));
+		Assert.False(pm.died || pm.gamePaused);
+		Assert.DoesNotContain(EngineHost.output, l => l.Contains("Exception"));
+	}
+
+	[Fact]
+	public void GameOver()
+	{
+		PlayerPrefs.SetInt("instructions", 0);
+		PlayerPrefs.SetInt("totalCoins", 1000);
+		GameWindow.impressionCount = 0;
+		GameWindow.lastCbInterTime = DateTime.UtcNow.AddDays(-1);
+		GameWindow gw = RunScene.Play();
+		PlayerMovement pm = gw.playerMovement;
+		Until(() => gw.showingGameOverScreen);
+		int score = pm.currentTotalScore;
+		Assert.True(gw.gameOverGuiSinglePlayer[0].active && !gw.inGameGui[0].active);
+		Assert.Equal(score.ToString(), gw.totalCoinsThisPlaySPText.text);
+		Assert.Equal(score.ToString(), gw.distanceSPText.text);
+		Assert.Equal(score.ToString(), gw.highScoreText.text);
+		Assert.Equal(1000 + score, PlayerPrefs.GetInt("totalCoins"));
+		Assert.True(Printed("Loading global rank for score: " + score));
+		Assert.True(Printed("Nothing cached for ChartBoost"));
+		Assert.Equal(0, PlayerPrefs.GetInt("_HasDallenexPing"));
+
+		Chartboost.CBBinding.DeliverInterstitial("default");
+		Tap(gw.playAgainSinglePlayerButton);
+		EngineHost.Step(3);
+		GameWindow again = RunScene.Started();
+		Assert.True(gw == null);
+		Assert.Equal(new[] { "GameWindowNew", "GameLoadingWindowFromMainMenu", "GameWindowNew" }, EngineHost.levels);
+		RunTests.Jumping(again.playerMovement, 15);
+		Until(() => again.showingGameOverScreen);
+		Assert.True(again.playerMovement.currentTotalScore > 200);
+		Assert.True(Printed("Tapjoy: ActionComplete"));
+		Assert.Equal(1, PlayerPrefs.GetInt("_HasDallenexPing"));
+		Assert.True(Printed("Chartboost: showInterstitial default"));
+		Assert.Equal(0, GameWindow.impressionCount);
+
+		Tap(again.characterSelectBtn);
+		Seconds(0.2f);
+		Assert.True(RunScene.window != again && RunScene.window.showingStartScreen);
+		Assert.DoesNotContain(EngineHost.output, l => l.Contains("Exception"));
+	}
+}
