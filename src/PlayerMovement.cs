@@ -894,13 +894,13 @@ public class PlayerMovement : MonoBehaviour
         pigMultiplierText.Commit();
 
         #region Upgrade Setups
-        pigUpgrade = boughtPigUpgrade;
-        voodooUpgrade = boughtVoodooUpgrade;
+        pigUpgrade = boughtPigUpgrade || pigUpgradeFromBeforeRes;
+        voodooUpgrade = boughtVoodooUpgrade || voodooUpgradeFromBeforeRes;
         heartUpgrade = boughtHeartUpgrade;
-        birdUpgrade = boughtBirdUpgrade;
-        extraSpearUpgrade = boughtExtraSpearUpgrade;
-        lavaBootsUpgrade = boughtLavaBootsUpgrade;
-        magicSpearUpgrade = boughtMagicSpearUpgrade;
+        birdUpgrade = boughtBirdUpgrade || birdUpgradeFromBeforeRes;
+        extraSpearUpgrade = boughtExtraSpearUpgrade || extraSpearFromBeforeRes;
+        lavaBootsUpgrade = boughtLavaBootsUpgrade || lavaBootsFromBeforeRes;
+        magicSpearUpgrade = boughtMagicSpearUpgrade || magicSpearFromBeforeRes;
         resurrectionUpgrade = boughtResurrectionUpgrade;
         #endregion
 

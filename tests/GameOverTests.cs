@@ -89,4 +89,44 @@ public class GameOverTests : HostTest
 		Assert.True(RunScene.window != again && RunScene.window.showingStartScreen);
 		Assert.DoesNotContain(EngineHost.output, l => l.Contains("Exception"));
 	}
+
+	[Fact]
+	public void ResurrectionCarriesTheScoreAndUpgrades()
+	{
+		PlayerPrefs.SetInt("instructions", 0);
+		PlayerPrefs.SetInt("totalCoins", 5000);
+		PlayerPrefs.SetInt("birdUpgradeUsedLastGame", 1);
+		PlayerPrefs.SetInt("pigUpgradeUsedLastGame", 1);
+		GameWindow gw = RunScene.Play();
+		Until(() => gw.showingGameOverScreen);
+		Tap(gw.playAgainSinglePlayerButton);
+		Until(() => (object)RunScene.window != gw);
+		// No shop item sells resurrection, so it is set as the shop would, before the run starts.
+		RunScene.window.playerMovement.boughtResurrectionUpgrade = true;
+		PlayerMovement pm = RunScene.Started().playerMovement;
+		Assert.True(pm.resurrectionUpgrade && pm.birdUpgrade && pm.pigUpgrade);
+		RunTests.Jumping(pm, 3);
+		int levels = EngineHost.levels.Count, score = 0;
+		for (int f = 0; f < 600 && !pm.runGameOverFunction; f++) {
+			score = pm.currentTotalScore;
+			EngineHost.Step(1);
+		}
+		Until(() => (object)RunScene.window.playerMovement != pm);
+		Assert.False(pm.gameWindow.showingGameOverScreen);
+		Assert.Equal(new[] { "GameLoadingWindowFromMainMenu", "GameWindowNew" }, EngineHost.levels.GetRange(levels, 2));
+
+		GameWindow again = RunScene.window;
+		Until(() => again.playerMovement.hasSetupCharacter);
+		Seconds(0.5f);
+		PlayerMovement res = again.playerMovement;
+		Assert.True(score > 50 && !res.died);
+		Assert.Equal(score, res.coinsBeforeRes);
+		Assert.True(res.currentTotalScore > score);
+		Assert.Equal(1, res.extraLives);
+		Assert.True(res.birdUpgrade && res.pigUpgrade && !res.resurrectionUpgrade);
+
+		Until(() => again.showingGameOverScreen);
+		Assert.Equal(levels + 2, EngineHost.levels.Count);
+		Assert.DoesNotContain(EngineHost.output, l => l.Contains("Exception"));
+	}
 }
