@@ -609,7 +609,7 @@ public class GameWindow : Window
 		}
 	}
 	
-	private void EnableRenderersRecursively(Transform trans2, bool boo)
+	public void EnableRenderersRecursively(Transform trans2, bool boo)
 	{
         // Walks the children only. The root transform's own renderer is left untouched.
         foreach (Transform transBit in trans2) {

@@ -197,7 +197,7 @@ public class ShopWindowUpgrades : ShopWindow
 	{
 		for (int i = 0; i < gameWindow.singleUpgradeTicks.Length; i++)
 		{
-			EnableRenderersRecursively(gameWindow.singleUpgradeTicks[i].transform, chosenUpgrades[i]);
+			gameWindow.EnableRenderersRecursively(gameWindow.singleUpgradeTicks[i].transform, chosenUpgrades[i]);
 		}
 	}
 
@@ -252,17 +252,5 @@ public class ShopWindowUpgrades : ShopWindow
 	private bool HasUpgrade(UpgradeType upgrade)
 	{
 		return chosenUpgrades[(int)upgrade] || IsOwnedUnlimited((int)upgrade);
-	}
-
-	private void EnableRenderersRecursively(Transform trans, bool enable)
-	{
-		foreach (Transform child in trans)
-		{
-			if (child.gameObject.renderer)
-			{
-				child.gameObject.renderer.enabled = enable;
-			}
-			EnableRenderersRecursively(child, enable);
-		}
 	}
 }
