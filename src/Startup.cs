@@ -52,7 +52,7 @@ public class Startup : StaticScript
 		Ixvero.Init();
 		Notifications.Init();
 
-		PurchaseManager.Init(iTunesProductIds, false);//Last false = no encryption
+		PurchaseManager.Init(IAPManager.GetIAPList(), false);//Last false = no encryption
 
 		Alerts.Init();
 		

@@ -20,6 +20,7 @@ public class StartupTests : HostTest
 		Assert.True(second == null);
 		Assert.Single(EngineHost.output.FindAll(line => line.Contains("Tapjoy: Init")));
 		Assert.True(Printed("Chartboost: init"));
+		Assert.True(Printed("Store: Init " + string.Join(", ", IAPManager.GetIAPList())));
 		Assert.True(DallenexAPI.DallenexClientAPI.instance.isLoggedIn);
 		Assert.Equal(6, DallenexOverlay.instance.buttons.Count);
 		Assert.NotEmpty(SessionHandler.sessionId);
