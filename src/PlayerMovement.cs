@@ -1798,7 +1798,7 @@ public class PlayerMovement : MonoBehaviour
                             pigMultiplierText.text = "x" + (bonusScoreMultiplier + 1);
                             pigMultiplierText.Commit();
                             
-                            RecordTimedGhostEvent("p", bonusScoreMultiplier.ToString());
+                            RecordTimedGhostEvent(bonusScoreMultiplier != 0 ? "p" : "u", bonusScoreMultiplier.ToString());
                         }
 
                         if(bonusScoreMultiplier > 0)
@@ -1877,6 +1877,10 @@ public class PlayerMovement : MonoBehaviour
         if(invincible && gamePaused)
         {
             timeToAddToInvinFromPause = Time.timeSinceLevelLoad - timeGameWasPaused;
+        }
+        if(magicSpearActive && gamePaused)
+        {
+            timeToAddToMagicSpearFromPause = Time.timeSinceLevelLoad - timeGameWasPaused;
         }
     }
 

@@ -331,10 +331,13 @@ public class RunTests : HostTest
 		GameWindow gw = RunScene.Play(100);
 		PlayerMovement pm = gw.playerMovement;
 		Assert.Equal(2, pm.extraLives);
+		pm.bonusScoreMultiplier = 1;
 		for (int f = 0; f < 20 && pm.extraLives == 2; f++) {
 			Jumping(pm, 0.5f);
 		}
 		Assert.Equal(1, pm.extraLives);
+		Assert.Equal(0, pm.bonusScoreMultiplier);
+		Assert.EndsWith("{\"message\":\"u\", \"content\":\"0\"}}]}", pm.timedGhostRecorder.ConvertToJSON());
 		Assert.True(pm.invincible && !pm.died);
 		Assert.Equal("1", pm.extraLivesText.text);
 		for (int f = 0; f < 40 && !pm.died; f++) {
@@ -379,6 +382,11 @@ public class RunTests : HostTest
 
 		SpearAt(pools.inGameObjects9[0], 0.5f, -0.3f);
 		Assert.True(pm.carryingSpear);
+		Tap(gw.pauseBtn);
+		Seconds(12);
+		Tap(gw.resumeBtn);
+		Seconds(0.1f);
+		Assert.Equal(pm.spearSprite.GetSpriteIdByName("spearMagic"), pm.spearSprite.spriteId);
 		SpearAt(pools.inGameObjects4[0], -0.2f, 0.2f);
 		SpearAt(pools.inGameObjects1[0], 0, 2.9f);
 		SpearAt(pools.inGameObjects3[0], 0, 2.9f);
