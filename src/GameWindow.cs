@@ -2034,10 +2034,9 @@ public class GameWindow : Window
 	private void MultiplayerGameOverButton(InputElement element, InputElement.InputAction action, IInput input)
 	{
 		if(showingGameOverScreen && !showingMultiplayerUnlockedWindow && !showingMultiplayerCoinRequirementWindow) {
-			// The game-over path checks only the saved flag, not the current coin total. The flag
-			// is set only from the start screen's multiplayer button. This check happens before
-			// the UP filter, so a touch DOWN alone can open the requirement window.
-			if(PlayerPrefs.GetInt("earntOverMultiplayerCoinRequirement", 0) == 0) {
+			// Locked as on the start screen: until the flag is saved or coins exceed 1000. This
+			// check happens before the UP filter, so a touch DOWN alone can open the requirement window.
+			if(PlayerPrefs.GetInt("earntOverMultiplayerCoinRequirement", 0) == 0 && PlayerPrefs.GetInt("totalCoins",0) <= 1000) {
 				ShowMultiplayerCoinRequirementWindow();
 			} else {
 				if(action == InputElement.InputAction.UP && !movingBetweenWindows) {

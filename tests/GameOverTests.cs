@@ -129,4 +129,22 @@ public class GameOverTests : HostTest
 		Assert.Equal(levels + 2, EngineHost.levels.Count);
 		Assert.DoesNotContain(EngineHost.output, l => l.Contains("Exception"));
 	}
+
+	[Fact]
+	public void MultiplayerFromGameOverIsLockedUntilOver1000Coins()
+	{
+		PlayerPrefs.SetInt("instructions", 0);
+		GameWindow gw = RunScene.Play();
+		Until(() => gw.showingGameOverScreen);
+		Tap(gw.multiplayerGameOverButton);
+		Assert.True(gw.showingMultiplayerCoinRequirementWindow);
+		Tap(gw.okMultiplayerRequirementBtn);
+
+		PlayerPrefs.SetInt("totalCoins", 1001);
+		int levels = EngineHost.levels.Count;
+		Tap(gw.multiplayerGameOverButton);
+		Seconds(0.2f);
+		Assert.False(gw.showingMultiplayerCoinRequirementWindow);
+		Assert.Equal("GameLoadingWindowFromMainMenu", EngineHost.levels[levels]);
+	}
 }
