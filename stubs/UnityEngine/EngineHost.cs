@@ -42,6 +42,7 @@ namespace UnityEngine
 			frameCount = eofTick = 0;
 			Time.Reset();
 			Input.Reset();
+			Random.Reset();
 			GUI.click = GUI.nextClick = null;
 			SetScreen(960, 640);
 			reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
