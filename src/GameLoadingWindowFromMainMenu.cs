@@ -50,13 +50,6 @@ public class GameLoadingWindowFromMainMenu : Window
 			Close();
 			GlobalCameraInputHandler.SetEnabled(true);
 			
-			// With goToCharSelect false and no retry or resurrection,
-			// StartPlayWithoutCharSelectScreen is called twice, here and below.
-			if(goToCharSelect == false)
-			{
-				newWindow.StartPlayWithoutCharSelectScreen();
-			}
-			
 			// DallenexOn and UseGhostData are each applied early and again later, so the new window
 			// may receive them more than once.
 			if(dallenexOn == true)

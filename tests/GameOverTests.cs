@@ -124,6 +124,7 @@ public class GameOverTests : HostTest
 		Assert.True(res.currentTotalScore > score);
 		Assert.Equal(1, res.extraLives);
 		Assert.True(res.birdUpgrade && res.pigUpgrade && !res.resurrectionUpgrade);
+		Assert.False(again.showingSingleUpgradesScreen || again.singleUpgradesScreen[0].active);
 
 		Until(() => again.showingGameOverScreen);
 		Assert.Equal(levels + 2, EngineHost.levels.Count);
