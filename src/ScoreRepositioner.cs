@@ -11,15 +11,15 @@ public class ScoreRepositioner : MonoBehaviour {
 	public float scaleForFiveChars;
 	
 	/// <summary>
-	/// Moves the text to an anchor chosen by current text length. Lengths other than 3, 4 or 5
+	/// Moves the text to an anchor chosen by current text length. Lengths other than 4, 5 or 6
 	/// leave the position unchanged.
 	/// </summary>
 	public void ChangeTextSizeAndPos () {
-		if (textMesh.text.Length == 3){
+		if (textMesh.text.Length == 4){
 			textGo.transform.position = fourCharPos.position;
-		} else if (textMesh.text.Length == 4){
-			textGo.transform.position = fiveCharPos.position;
 		} else if (textMesh.text.Length == 5){
+			textGo.transform.position = fiveCharPos.position;
+		} else if (textMesh.text.Length == 6){
 			textGo.transform.position = sixCharPos.position;
 		}
 	}

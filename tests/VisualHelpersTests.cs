@@ -66,7 +66,7 @@ public class VisualHelpersTests : HostTest
 		foreach (string text in new[] { "123", "1234", "12345", "123456" }) {
 			score.textMesh.text = text;
 			score.ChangeTextSizeAndPos();
-			Assert.Equal(Math.Min(text.Length + 1, 6), score.textGo.transform.position.x);
+			Assert.Equal(text.Length == 3 ? 0 : text.Length, score.textGo.transform.position.x);
 		}
 		ResizeText resize = Make<ResizeText>(r => { r.maxCharsForNormalScale = 5; r.smallScale = new Vector3(2, 2, 2); r.normalScale = new Vector3(3, 3, 3); });
 		resize.text.text = "abcdef";
