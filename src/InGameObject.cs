@@ -206,9 +206,8 @@ public class InGameObject : MonoBehaviour {
 		
 		/////////// x position
 		if (objectType == ObjectType.SPIKEDBALLOON){ // just for this object, 50% chance of it being on either left or right platform
-			// Integer Random.Range excludes the max, giving 1 to 9, so the left side wins 5 of 9
-			// rolls rather than half.
-			var randomNumber = Random.Range(1,10);
+			// Integer Random.Range excludes the max, giving 1 to 10.
+			var randomNumber = Random.Range(1,11);
 			if (randomNumber <= 5){
 				positionToMoveTo.x = Random.Range (floorManager.PlatformsPositionsArray[platformToCreateObstacleOn].pfXa+sizeOfObject.x,floorManager.PlatformsPositionsArray[platformToCreateObstacleOn].pfXa+sizeOfObject.x+distanceFromSideOfPlatform);
 			} else {
