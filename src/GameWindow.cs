@@ -916,11 +916,6 @@ public class GameWindow : Window
 		}
 	}
 	
-	private void LateUpdate()
-	{
-		DisableSexChoiceArrow();
-	}
-	
 	private void RightButton(InputElement element, InputElement.InputAction action, IInput input)
 	{
 		

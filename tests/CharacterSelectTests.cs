@@ -28,6 +28,7 @@ public abstract class GameWindowTest : HostTest
 			w.testGo2.SetActive(false);
 			w.testGo3.SetActive(false);
 			w.startScreenGui = Objects(w, 1);
+			w.sexChoiceArrowGui = Objects(w, 1);
 			w.singleUpgradesScreen = Objects(w, 1);
 			w.unlimUpgradesScreen = Objects(w, 1);
 			w.inAppPurchaseGui = Objects(w, 1);
@@ -103,8 +104,10 @@ public class CharacterSelectTests : GameWindowTest
 		Assert.Equal("Jungle Joe", gw.charName.text);
 		Assert.Equal("x1", gw.livesNumberText.text);
 		Assert.True(gw.singleAndMultiPlayerButtons.All(b => b.active) && !gw.padlockImage.enabled);
+		Assert.True(gw.sexChoiceArrowGui[0].active);
 
 		Tap(gw.leftButton);
+		Assert.False(gw.sexChoiceArrowGui[0].active);
 		Assert.Equal(22, gw.characterSelected);
 		Assert.Equal("Voodoo Vince", gw.charName.text);
 		Assert.Equal("x2", gw.livesNumberText.text);
