@@ -372,9 +372,6 @@ public class GameWindow : Window
 		
 		gamePausedFromPauseBtn = false;
 		
-		UnitDefinition.UnitType unitType = (UnitDefinition.UnitType) characterSelected;
-		characterType = UnitManager.instance.GetDefinitionByType(unitType);
-		
 		// Touches left of this x jump and touches right of it throw. It is measured once at setup.
 		halfScreenWidth = Screen.width * 0.5f;
 		
@@ -397,6 +394,8 @@ public class GameWindow : Window
 		} else {
 			characterSelected = 0;
 		}
+		UnitDefinition.UnitType unitType = (UnitDefinition.UnitType) characterSelected;
+		characterType = UnitManager.instance.GetDefinitionByType(unitType);
 		
 		// Even indices are male characters, so parity decides which sex button starts in front.
 		// The selected button gets z 1.9 and the other gets a larger z.
