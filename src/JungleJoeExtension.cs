@@ -216,6 +216,6 @@ public class JungleJoeExtension : DallenexExtension
 	/// </summary>
 	public override int GetWorldChallengeRating ()
 	{
-		return PlayerPrefs.GetInt("bestScore", 0);
+		return Mathf.FloorToInt(PlayerPrefs.GetFloat("bestScore", 0f));
 	}
 }

@@ -90,6 +90,9 @@ public class MultiplayerTests : HostTest
 		Assert.Equal("+300 Coins\n+42 Exp", later.PvPReward(pvp));
 		later.PvPComplete(pvp, true);
 		Assert.Equal("Waiting\nOn User", extension.PvPReward(pvp));
+		Assert.Equal(0, extension.GetWorldChallengeRating());
+		PlayerPrefs.SetFloat("bestScore", 1234f);
+		Assert.Equal(1234, extension.GetWorldChallengeRating());
 	}
 
 	[Fact]
