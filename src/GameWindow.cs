@@ -352,9 +352,7 @@ public class GameWindow : Window
 	/// </summary>
 	public void SetupGameWindow()
 	{
-		SessionHandler.onNewSession += () => {
-			MainMenuWindowNew.UpdateGlobalRank();
-		};
+		SessionHandler.onNewSession += MainMenuWindowNew.UpdateGlobalRank;
 		
 		// The arrow that points at the sex choice appears only before the first run has saved
 		// lastChar.
@@ -462,6 +460,7 @@ public class GameWindow : Window
 	/// </summary>
 	private void OnDisable() {
 		DallenexOverlay.onVisibilityChanged -= ChangeCameraEnabledness;
+		SessionHandler.onNewSession -= MainMenuWindowNew.UpdateGlobalRank;
 
 		gamePausedFromPauseBtn = false;
 		if (globalCameraInputHandler1) {

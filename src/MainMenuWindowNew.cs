@@ -279,7 +279,7 @@ public class MainMenuWindowNew : Window
         yield return www;
         JSONWrapper json = new JSONWrapper(www.text);
         Debug.LogWarning("Loading global rank: " + www.text);
-        MainMenuWindowNew.globalRank = json.GetInt("output", MainMenuWindowNew.globalRank);
+        MainMenuWindowNew.globalRank = json.GetInt("output", PlayerPrefs.GetInt("globalRank", MainMenuWindowNew.globalRank));
         // The rank is saved even when it did not change, so the last known rank is still there
         // after a restart.
         PlayerPrefs.SetInt("globalRank", MainMenuWindowNew.globalRank);

@@ -111,11 +111,19 @@ public class ShopWindowUpgrades : ShopWindow
 			gameWindow.SetReturnWindow(GameWindow.ReturnWindows.UNLIMUPGRADES);
 			gameWindow.OpenIapWindow();
 		}
+		else if (goToCoinsShop)
+		{
+			goToCoinsShop = false;
+			ChangeWoodenDialogBoxState(false, false, false);
+			gameWindow.SetReturnWindow(GameWindow.ReturnWindows.SINGLEUPGRADES);
+			gameWindow.OpenIapWindow();
+		}
 	}
 
 	protected override void NoButtonAction()
 	{
 		goToGemsShop = false;
+		goToCoinsShop = false;
 		ChangeWoodenDialogBoxState(false, false, true);
 	}
 
@@ -222,13 +230,14 @@ public class ShopWindowUpgrades : ShopWindow
 
 	/// <summary>
 	/// Takes the coins for the chosen upgrades and hands them, with the ones owned for good, to
-	/// the player. Too few coins leaves everything as it was.
+	/// the player. Too few coins leaves everything as it was and offers the coins shop.
 	/// </summary>
 	public bool CanBuyAllSingleUpgrades()
 	{
 		int coins = PlayerPrefs.GetInt("totalCoins", 0);
 		if (coins < workingPurchaseTotal)
 		{
+			ChangeWoodenDialogBoxState(true, false, false);
 			return false;
 		}
 

@@ -204,4 +204,19 @@ public class CharacterSelectTests : GameWindowTest
 		Tap(gw.singlePlayerButton);
 		Assert.False(gw.showingSingleUpgradesScreen);
 	}
+
+	[Fact]
+	public void AResumeAsksForTheRankOnceWhateverGameWindowsWereLeft()
+	{
+		SessionHandler.Init();
+		for (int i = 0; i < 3; i++) {
+			if (gw != null) {
+				Object.Destroy(gw.gameObject);
+			}
+			Scene(0);
+		}
+		EngineHost.SetPaused(true);
+		EngineHost.SetPaused(false);
+		Assert.Single(EngineHost.output, l => l.StartsWith("Loading global rank for score"));
+	}
 }

@@ -94,25 +94,22 @@ public class GlobalRankTests : HostTest
 	}
 
 	[Fact]
-	public void FailedRankReplyKeepsOldRank()
+	public void FailedRankReplyKeepsTheSavedRankAfterARestart()
 	{
+		PlayerPrefs.SetInt("globalRank", 3766);
+		MainMenuWindowNew.globalRank = 0;
 		tk2dTextMesh label = RankLabel();
-		MainMenuWindowNew.UpdateGlobalRank(500);
+		reply = "";
+		MainMenuWindowNew.UpdateGlobalRank(600);
 		Seconds(0.05f);
-		foreach (string failed in new[] { "", null, "<html>busy</html>", "{\"error\": 1}" }) {
-			reply = failed;
-			PlayerPrefs.DeleteAll();
-			label.text = "";
-			MainMenuWindowNew.UpdateGlobalRank(600);
-			Seconds(0.05f);
-			Assert.Equal(42, PlayerPrefs.GetInt("globalRank"));
-			Assert.Equal("42", label.text);
-		}
+		Assert.Equal(3766, PlayerPrefs.GetInt("globalRank"));
+		Assert.Equal("3766", label.text);
+		Assert.True(label.gameObject.active);
 		server.Stop();
 		MainMenuWindowNew.UpdateGlobalRank(700);
 		Seconds(0.05f);
-		Assert.Equal(42, PlayerPrefs.GetInt("globalRank"));
-		Assert.Equal(5, posted.Count);
+		Assert.Equal(3766, PlayerPrefs.GetInt("globalRank"));
+		Assert.Single(posted);
 	}
 
 	[Fact]

@@ -66,8 +66,17 @@ public class UpgradesShopTests : GameWindowTest
 		Assert.Equal("1000", gw.totalCostForSingleUpgrades.text);
 		Tap(gw.playFromUpgradesButton);
 		Assert.True(gw.showingSingleUpgradesScreen && gw.singleUpgradesScreen[0].active);
-		Assert.False(single.showingDialogBox || pm.boughtVoodooUpgrade);
+		Assert.Equal("\nNot enough coins!", single.titleOnWoodenDialogBox.text);
+		Assert.True(single.woodenDialogBox[0].active);
+		Assert.False(pm.boughtVoodooUpgrade);
 		Assert.Equal(999, PlayerPrefs.GetInt("totalCoins"));
+		Press(single.yesBtn);
+		Assert.True(gw.showingInAppPurchaseScreen && !single.woodenDialogBox[0].active);
+		Tap(gw.closeInAppPurchaseScreenBtn);
+		Assert.True(gw.showingSingleUpgradesScreen && gw.singleUpgradesScreen[0].active);
+		Tap(gw.playFromUpgradesButton);
+		Press(single.noBtn);
+		Assert.False(single.woodenDialogBox[0].active || single.goToCoinsShop);
 
 		Press(single.btn4);
 		Assert.Equal("0", gw.totalCostForSingleUpgrades.text);
