@@ -42,12 +42,11 @@ public class BackgroundManager : MonoBehaviour {
 		nextPosition = new Vector3(Random.Range(-120, -110), bgHeight, bgDepth);
 
 		recycleOffset = 50;
-		// Each pass rotates one image to the back, then Recycle moves the queue's head, so every
-		// image is placed once.
+		// Each pass parents the queue's head, then Recycle places it and moves it to the back, so
+		// every image is placed once.
 		for (int i = 0; i < numberOfImages; i++) {
-			Transform obj = objectQueue.Dequeue();
+			Transform obj = objectQueue.Peek();
 			obj.transform.parent = parentOfBgImages;
-			objectQueue.Enqueue(obj);
 			Recycle();
 		}
 

@@ -116,7 +116,7 @@ internal static class RunScene
 		Under(gw, HostTest.Make<BackgroundManager>(b => {
 			b.prefab = Prefab("Background", null).transform;
 			b.player = pm.transform;
-			b.numberOfImages = 3;
+			b.numberOfImages = 4;
 			b.minSize = 40;
 			b.maxSize = 50;
 			b.maxGap = new Vector3(5, 0, 0);
@@ -259,6 +259,12 @@ public class RunTests : HostTest
 		Assert.Equal(2, gw.inGameObjectManager.inGameObjects1.Length);
 		Assert.All(new[] { 0, 1, 2 }, i => Assert.True(pfs[i].pfXb + 3 <= pfs[i + 1].pfXa));
 		float firstEdge = pfs[0].pfXa;
+		int placed = 0;
+		foreach (Transform bg in GameObject.Find("BackgroundManager").GetComponent<BackgroundManager>().parentOfBgImages) {
+			Assert.Equal(0f, bg.position.z);
+			placed++;
+		}
+		Assert.Equal(4, placed);
 
 		Jumping(pm, 8);
 		Assert.False(pm.died);
