@@ -50,6 +50,12 @@ public class DallenexOpponentScoreCalculator : MonoBehaviour {
 		}
 	}
 
+	void Update(){
+		if(startedPlayingGhost && !died){
+			CalculateScore();
+		}
+	}
+
 	void HandleGhostEvent (JungleJoeGhostData jungleJoeGhostData)
 	{
 		// "p" saves the bonus so far, adds balloon coins and raises the multiplier by one.

@@ -50,18 +50,10 @@ public class GameLoadingWindowFromMainMenu : Window
 			Close();
 			GlobalCameraInputHandler.SetEnabled(true);
 			
-			// DallenexOn and UseGhostData are each applied early and again later, so the new window
-			// may receive them more than once.
 			if(dallenexOn == true)
 			{
 				newWindow.DallenexOn();
 			}
-			
-			if(ghostData != null)
-			{
-				newWindow.UseGhostData(ghostData);	
-			}
-			
 			
 			if(goToCharSelect == false && comeFromTryAgain == false && resurrectingWithGhost == false && resurrecting == false)
 			{

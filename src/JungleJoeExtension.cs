@@ -181,6 +181,12 @@ public class JungleJoeExtension : DallenexExtension
 				gameWindow.UseGhostData(gd);
 			}
 		}
+		else if (gameWindow.currentPvP != null)
+		{
+			// A failed head-to-head load drops what PlayPvP set, so the next run is an ordinary one.
+			gameWindow.currentPvP = null;
+			gameWindow.usingDallenex = false;
+		}
 	}
 
 	/// <summary>
