@@ -4,7 +4,7 @@ using Xunit;
 
 public class GameOverTests : HostTest
 {
-	static void Until(Func<bool> shown)
+	internal static void Until(Func<bool> shown)
 	{
 		for (int f = 0; f < 600 && !shown(); f++) {
 			EngineHost.Step(1);

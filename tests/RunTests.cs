@@ -8,15 +8,29 @@ using OT = InGameObject.ObjectType;
 // values the editor sets, and the prefabs (character, platform, pooled items, spear) as placeholders.
 internal static class RunScene
 {
-	// The loader opens the game window on its upgrades screen; play starts the run.
+	// The loader opens the game window on its upgrades screen; play starts the run. Each game
+	// window the loader opens is built with the obstacle chance and runner last given.
 	public static GameWindow window;
+	public static float obstacleChance;
+	public static bool ai;
 
 	public static GameWindow Play(float obstacleChance = 0, bool ai = false)
 	{
-		EngineHost.scenes["GameWindowNew"] = () => window = Build(obstacleChance, ai);
+		Load(obstacleChance, ai);
+		HostTest.Tap(window.playFromUpgradesButton);
+		EngineHost.Step(8);
+		return window;
+	}
+
+	public static GameWindow Load(float obstacleChance = 0, bool ai = false)
+	{
+		RunScene.obstacleChance = obstacleChance;
+		RunScene.ai = ai;
+		EngineHost.scenes["GameWindowNew"] = () => window = Build(RunScene.obstacleChance, RunScene.ai);
 		EngineHost.scenes["GameLoadingWindowFromMainMenu"] = () => HostTest.Make<GameLoadingWindowFromMainMenu>();
 		HostTest.Make<GameLoadingWindowFromMainMenu>().LoadMainGameWindow(false);
-		return Started();
+		EngineHost.Step(3);
+		return window;
 	}
 
 	public static GameWindow Started()
@@ -146,6 +160,11 @@ internal static class RunScene
 			c.inGameCharacterParent = Child(pm.gameObject, "Character parent");
 			c.startingCharacterBalloonPop = Under(gw, HostTest.Make<BalloonPop>());
 			c.moveSideways2 = trees;
+			c.dallenexFaceManager = Under(gw, HostTest.Make<DallenexFaceManager>(f => {
+				f.dallenexOpponentScoreCalculator = gw.dallenexOpponentScoreCalculator;
+				f.characterFaces = new GameObject[24];
+				Array.Fill(f.characterFaces, Prefab("Face", p => { Child(p, "Mouth").AddComponent<tk2dSprite>(); Child(p, "Eyes").AddComponent<tk2dSprite>(); }));
+			}));
 		}));
 		pm.floorManager = fm;
 		pm.inGameObjectManager = igm;
@@ -355,7 +374,7 @@ public class RunTests : HostTest
 	}
 
 	// Throws a spear and, as its flight clip would, carries the tip to the point.
-	static void SpearAt(InGameObject target, float dx, float dy)
+	internal static void SpearAt(InGameObject target, float dx, float dy)
 	{
 		if (!target.enabled) {
 			target.RepositionObject(target.playerMovement.nextPlatform);
