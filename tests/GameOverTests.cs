@@ -86,6 +86,12 @@ public class GameOverTests : HostTest
 
 		Tap(again.characterSelectBtn);
 		Seconds(0.2f);
+		Assert.True(RunScene.window == again);
+		Make<ChartboostHandleBackBtn>();
+		EngineHost.KeyUp(KeyCode.Escape);
+		EngineHost.Step(1);
+		Tap(again.characterSelectBtn);
+		Seconds(0.2f);
 		Assert.True(RunScene.window != again && RunScene.window.showingStartScreen);
 		Assert.DoesNotContain(EngineHost.output, l => l.Contains("Exception"));
 	}

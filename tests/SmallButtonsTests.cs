@@ -28,11 +28,16 @@ public class SmallButtonsTests : HostTest
 		Tap(quit.button);
 		Assert.Single(EngineHost.output.FindAll(l => l == "Quit"));
 
+		Chartboost.CBBinding.DeliverInterstitial("default");
+		Chartboost.CBBinding.showInterstitial("default");
 		EngineHost.KeyUp(KeyCode.Escape);
 		EngineHost.SetPaused(true);
 		EngineHost.Step(1);
 		Assert.True(Printed("Chartboost: pause True"));
 		Assert.True(Printed("Chartboost: onBackPressed"));
+		Assert.False(Printed("put any response in here to the back button"));
+		EngineHost.KeyUp(KeyCode.Escape);
+		EngineHost.Step(1);
 		Assert.True(Printed("put any response in here to the back button"));
 
 		EngineHost.PointerDown(new Vector3(300, 200, 0));

@@ -1,4 +1,4 @@
-// Stand-in for the Chartboost ad network plugin's calls (no ad network): prints each call; an interstitial is cached only when the host delivers one.
+// Stand-in for the Chartboost ad network plugin's calls (no ad network): prints each call; an interstitial is cached only when the host delivers one, and a shown one stays open until the back key closes it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,6 +7,7 @@ namespace Chartboost
 	public static class CBBinding
 	{
 		private static List<string> cachedInterstitials = new List<string>();
+		private static bool impressionOpen;
 
 		public static void init(string appId, string appSignature)
 		{
@@ -26,7 +27,9 @@ namespace Chartboost
 		public static bool onBackPressed()
 		{
 			EngineHost.Print("Chartboost: onBackPressed");
-			return false;
+			bool closed = impressionOpen;
+			impressionOpen = false;
+			return closed;
 		}
 
 		// Only asks; the ad arrives when the host calls DeliverInterstitial.
@@ -46,6 +49,7 @@ namespace Chartboost
 		{
 			if (cachedInterstitials.Remove(location))
 			{
+				impressionOpen = true;
 				EngineHost.Print("Chartboost: showInterstitial " + location);
 			}
 			else
@@ -66,8 +70,15 @@ namespace Chartboost
 
 		public static bool isImpressionVisible()
 		{
-			EngineHost.Print("Chartboost: isImpressionVisible");
-			return false;
+			EngineHost.Print("Chartboost: isImpressionVisible " + impressionOpen);
+			return impressionOpen;
+		}
+
+		// Host only: a fresh engine has no ad cached or open.
+		public static void Reset()
+		{
+			cachedInterstitials.Clear();
+			impressionOpen = false;
 		}
 
 		// Host only: the ad network has an interstitial ready for this location.

@@ -43,6 +43,7 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			Random.Reset();
+			Chartboost.CBBinding.Reset();
 			GUI.click = GUI.nextClick = null;
 			SetScreen(960, 640);
 			reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
