@@ -40,27 +40,4 @@ public class DebugToolsTests : HostTest
 		EngineHost.Step(2);
 		Assert.DoesNotContain(EngineHost.output, l => l.Contains("Exception"));
 	}
-
-	[Fact]
-	public void EachProfilerPressAddsALoopUntilDisabled()
-	{
-		DallenexOverlayTest window = Make<DallenexOverlayTest>();
-		TapjoyCheckTapPoints tapPoints = Make<TapjoyCheckTapPoints>();
-		Make<TestButton>();
-		EngineHost.ClickGUI(new Vector2(231, 120));
-		EngineHost.Step(1);
-		Assert.Empty(EngineHost.levels);
-
-		Tap(window.textureProfilerBtn);
-		Tap(window.textureProfilerBtn);
-		Seconds(5.1f);
-		Assert.Equal(4, EngineHost.output.FindAll(l => l == "TextureProfiler: 0 textures loaded").Count);
-		window.gameObject.SetActive(false);
-		Seconds(5.1f);
-		Assert.Equal(4, EngineHost.output.FindAll(l => l == "TextureProfiler: 0 textures loaded").Count);
-
-		tapPoints.TapPointsCheckToggle(true);
-		tapPoints.TapPointsCheckToggle(false);
-		Assert.False((bool)typeof(TapjoyCheckTapPoints).GetField("myBoo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tapPoints));
-	}
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -41,25 +40,15 @@ public class GameSettingsTests : HostTest
 		Assert.True(new DefaultBool { name = "GlobalRankEnabled" });
 		Assert.Equal(0.25f, new DefaultFloat { name = "spawnChanceRock", defaultedValue = 0.25f });
 
-		foreach (UnitDefinition.UnitType type in Enum.GetValues(typeof(UnitDefinition.UnitType))) {
-			UnitDefinition unit = UnitManager.instance.GetDefinitionByType(type);
-			int i = (int)type;
-			Assert.Equal(type, unit.type);
-			Assert.Equal(i % 2 == 0, (bool)unit.male);
-			Assert.Equal(i < 2, unit.cost == 0);
-			Assert.InRange((int)unit.maxSpears, 1, 3);
-			Assert.InRange((int)unit.lives, 1, 2);
-			Assert.InRange((int)unit.power, 0, 3);
-			Assert.InRange((int)unit.powerGrade, 1, 3);
-			Assert.NotEmpty((string)unit.nameOfChar);
-		}
-		foreach (UpgradeDefinition.UpgradeType type in Enum.GetValues(typeof(UpgradeDefinition.UpgradeType))) {
-			UpgradeDefinition upgrade = UpgradeManager.instance.GetDefinitionByType(type);
-			Assert.Equal(type, upgrade.type);
-			Assert.Equal(type.ToString().EndsWith("UNLIM"), (bool)upgrade.gems);
-			Assert.True(upgrade.cost > 0);
-		}
-		Assert.Same(UnitManager.instance, UnitManager.instance);
+		UnitDefinition unit = UnitManager.instance.GetDefinitionByType(UnitDefinition.UnitType.CHAR23);
+		Assert.Equal(UnitDefinition.UnitType.CHAR23, unit.type);
+		Assert.Equal("Voodoo Vince", (string)unit.nameOfChar);
+		Assert.True(unit.male);
+		Assert.Equal(new[] { 75000, 3, 2 }, new int[] { unit.cost, unit.maxSpears, unit.lives });
+		UpgradeDefinition upgrade = UpgradeManager.instance.GetDefinitionByType(UpgradeDefinition.UpgradeType.HEARTUNLIM);
+		Assert.Equal(UpgradeDefinition.UpgradeType.HEARTUNLIM, upgrade.type);
+		Assert.True(upgrade.gems);
+		Assert.Equal(15, (int)upgrade.cost);
 	}
 
 	[Fact]

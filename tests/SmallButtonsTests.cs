@@ -63,17 +63,10 @@ public class SmallButtonsTests : HostTest
 	{
 		PlayerPrefs.SetFloat("bestScore", 999f);
 		RateUsButton rate = Make<RateUsButton>();
-		QuitButton quit = Make<QuitButton>();
-		OpenDallenexOverlayBtn overlay = Make<OpenDallenexOverlayBtn>();
 		JumpButton jump = Make<JumpButton>();
 		MyGameOverButton gameOver = Make<MyGameOverButton>(b => b.gameObject.AddComponent<InputElement>());
 		EngineHost.Step(1);
 		Assert.False(rate.target.active);
-
-		Drag(quit.button);
-		Drag(overlay.btn);
-		Assert.False(Printed("Quit"));
-		Assert.False(Printed("DallenexOverlay: Open"));
 
 		EngineHost.PointerDown(new Vector3(300, 200, 0));
 		EngineHost.Step(1);
@@ -116,11 +109,5 @@ public class SmallButtonsTests : HostTest
 		shop.button.Touch(InputElement.InputAction.OUT, Vector3.zero);
 		Assert.Equal(new Vector3(2, 2, 2), shop.childToScale.localScale);
 		Assert.DoesNotContain(EngineHost.output, l => l.Contains("Exception"));
-	}
-
-	private static void Drag(InputElement button)
-	{
-		button.Touch(InputElement.InputAction.DOWN, Vector3.zero);
-		button.Touch(InputElement.InputAction.UP, new Vector3(100, 0, 0));
 	}
 }

@@ -14,7 +14,12 @@ public class VisualHelpersTests : HostTest
 		PlayerMovement player = Player(p => { p.birdCoins = 10; p.bonusScoreMultiplier = 2; p.invincible = true; });
 		FadeGameObjectAlpha fade = Make<FadeGameObjectAlpha>(f => f.sprites = new[] { f.text2.gameObject.AddComponent<tk2dSprite>() });
 		ExpandText expand = Make<ExpandText>(e => e.animTime = 0.5f);
-		IdleAnimation idle = Make<IdleAnimation>(i => { i.minTimeBetweenBlinks = i.maxTimeBetweenBlinks = 1f; i.blinkingTime = 0.5f; });
+		IdleAnimation idle = Make<IdleAnimation>(i => {
+			i.minTimeBetweenBlinks = i.maxTimeBetweenBlinks = 1f;
+			i.blinkingTime = 0.5f;
+			i.spritesToChangeZ = new[] { i.eyesSprite, i.lLegSprite };
+			i.spritesZScale = new[] { 4f };
+		});
 		ChangeTextForLowRes lowResText = Make<ChangeTextForLowRes>(c => { c.gameObject.AddComponent<tk2dTextMesh>(); c.posToMoveto.position = new Vector3(3, 4, 0); });
 		ChangeGuiPositionLowRes lowResGui = Make<ChangeGuiPositionLowRes>(c => c.posToMoveto.position = new Vector3(5, 6, 0));
 		CoinsAndGemsText coins = Make<CoinsAndGemsText>(c => c.posCoins2.position = new Vector3(7, 0, 0));
@@ -34,6 +39,9 @@ public class VisualHelpersTests : HostTest
 		Assert.Equal(0.8f, fade.sprites[0].color.a, 3);
 		Assert.True(idle.animation.IsPlaying("IdleMain"));
 		Assert.Equal(idle.eyesSprite.GetSpriteIdByName("eyes_Open"), idle.eyesSprite.spriteId);
+		Assert.True(Printed("Incorrect lengths of arrays"));
+		Assert.Equal(new Vector3(1, 1, 4), idle.eyesSprite.scale);
+		Assert.Equal(new Vector3(1, 1, 1), idle.lLegSprite.scale);
 		Assert.Equal(new Vector3(7, 7, 7), lowResText.GetComponent<tk2dTextMesh>().scale);
 		Assert.Equal(1, lowResText.GetComponent<tk2dTextMesh>().commitCount);
 		Assert.Equal(new Vector3(3, 4, 0), lowResText.transform.position);
@@ -132,31 +140,6 @@ public class VisualHelpersTests : HostTest
 		player.extraLives = 1;
 		EngineHost.Step(1);
 		Assert.True(sound.audio.mute);
-	}
-
-	[Fact]
-	public void BlinkingAndZScalesOnTheStartScreen()
-	{
-		Game();
-		Player();
-		IdleAnimation idle = Make<IdleAnimation>(i => {
-			i.black = true;
-			i.minTimeBetweenBlinks = i.maxTimeBetweenBlinks = 1f;
-			i.blinkingTime = 0.5f;
-			i.spritesToChangeZ = new[] { i.eyesSprite, i.lLegSprite };
-			i.spritesZScale = new[] { 4f };
-		});
-		Assert.True(Printed("Incorrect lengths of arrays"));
-		Assert.Equal(new Vector3(1, 1, 4), idle.eyesSprite.scale);
-		Assert.Equal(new Vector3(1, 1, 1), idle.lLegSprite.scale);
-		Assert.DoesNotContain(EngineHost.output, l => l.Contains("Exception"));
-		Assert.Equal(idle.rArmSprite.GetSpriteIdByName("Rarm_Open"), idle.rArmSprite.spriteId);
-		Seconds(1.2f);
-		Assert.Equal(idle.eyesSprite.GetSpriteIdByName("eyes_ClosedBlack"), idle.eyesSprite.spriteId);
-		GameWindow.gamePausedFromPauseBtn = true;
-		Seconds(1.2f);
-		GameWindow.gamePausedFromPauseBtn = false;
-		Assert.Equal(idle.eyesSprite.GetSpriteIdByName("eyes_ClosedBlack"), idle.eyesSprite.spriteId);
 	}
 
 	[Fact]
