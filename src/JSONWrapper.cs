@@ -70,11 +70,6 @@ public class JSONWrapper
 			value = result;
 			return true;
 		}
-		if (element.ValueKind == JsonValueKind.String && float.TryParse(element.GetString(), NumberStyles.Float, CultureInfo.InvariantCulture, out result))
-		{
-			value = result;
-			return true;
-		}
 		return false;
 	}
 
@@ -87,18 +82,6 @@ public class JSONWrapper
 		if (element.ValueKind == JsonValueKind.True || element.ValueKind == JsonValueKind.False)
 		{
 			value = element.GetBoolean();
-			return true;
-		}
-		bool result;
-		if (element.ValueKind == JsonValueKind.String && bool.TryParse(element.GetString(), out result))
-		{
-			value = result;
-			return true;
-		}
-		int number;
-		if (element.ValueKind == JsonValueKind.Number && element.TryGetInt32(out number))
-		{
-			value = number != 0;
 			return true;
 		}
 		return false;

@@ -12,7 +12,6 @@ public class DallenexOverlay
 	public DallenexExtension extension;
 	public List<DallenexOverlayButton> buttons = new List<DallenexOverlayButton>();
 	public bool loaderShown;
-	public string loaderText;
 
 	public static void Init(DallenexExtension extension)
 	{
@@ -53,7 +52,6 @@ public class DallenexOverlay
 	{
 		EngineHost.Print("DallenexOverlay: ShowLoader " + text);
 		loaderShown = true;
-		loaderText = text;
 	}
 
 	public void HideLoader()

@@ -1,12 +1,10 @@
 // Stand-in for the Dallenex online service SDK's sprite reference (no overlay UI): a sprite named within a collection.
 public class GeekSpriteReference
 {
-	public string collectionName;
 	public string spriteName;
 
 	public GeekSpriteReference(string collectionName, string spriteName)
 	{
-		this.collectionName = collectionName;
 		this.spriteName = spriteName;
 	}
 }

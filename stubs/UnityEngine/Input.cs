@@ -9,12 +9,11 @@ namespace UnityEngine
 		internal static bool nextDown, nextUp;
 		internal static HashSet<KeyCode> nextKeysUp = new HashSet<KeyCode>();
 		static Vector3 position;
-		static bool held, down, up;
+		static bool down, up;
 		static HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition => position;
 
-		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
@@ -25,7 +24,6 @@ namespace UnityEngine
 			position = nextPosition;
 			down = nextDown;
 			up = nextUp;
-			held = (held || down) && !up;
 			keysUp.UnionWith(nextKeysUp);
 			nextDown = nextUp = false;
 			nextKeysUp.Clear();
@@ -40,7 +38,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			EndFrame();
-			held = nextDown = nextUp = false;
+			nextDown = nextUp = false;
 			position = nextPosition = Vector3.zero;
 			nextKeysUp.Clear();
 		}

@@ -10,7 +10,6 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 
 		public string text = "";
-		public string error;
 
 		public WWW(string url) : this(url, null)
 		{
@@ -21,7 +20,6 @@ namespace UnityEngine
 		{
 			string server = Environment.GetEnvironmentVariable("GAME_SERVER");
 			if (string.IsNullOrEmpty(server)) {
-				error = "GAME_SERVER not set";
 				return;
 			}
 			int start = url.IndexOf("://");
@@ -33,11 +31,9 @@ namespace UnityEngine
 					: client.PostAsync(target, new FormUrlEncodedContent(form.fields)).Result;
 				if (response.IsSuccessStatusCode) {
 					text = response.Content.ReadAsStringAsync().Result;
-				} else {
-					error = (int)response.StatusCode + " " + response.ReasonPhrase;
 				}
-			} catch (Exception e) {
-				error = e.GetBaseException().Message;
+			} catch (Exception) {
+				// A failed request leaves the text empty.
 			}
 		}
 
