@@ -33,7 +33,9 @@ public class AuthWWWFrom
 	{
 		form.AddField(key, value);
 		if (signed.Length > 0)
+		{
 			signed.Append('&');
+		}
 		signed.Append(key).Append('=').Append(value);
 	}
 

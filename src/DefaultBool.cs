@@ -12,7 +12,9 @@ public class DefaultBool
 		get
 		{
 			if (GameSettings.instance == null)
+			{
 				return defaultedValue;
+			}
 			return GameSettings.instance.definition.data.GetBool(name, defaultedValue);
 		}
 	}

@@ -13,7 +13,9 @@ public class DefaultFloat
 		{
 			float result = defaultedValue;
 			if (GameSettings.instance != null)
+			{
 				GameSettings.instance.definition.data.Get(name, ref result);
+			}
 			return result;
 		}
 	}

@@ -12,7 +12,9 @@ public class DefaultInt
 		get
 		{
 			if (GameSettings.instance == null)
+			{
 				return defaultedValue;
+			}
 			return GameSettings.instance.definition.data.GetInt(name, defaultedValue);
 		}
 	}

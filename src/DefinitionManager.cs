@@ -13,12 +13,16 @@ public class DefinitionManager<TDef, TEnum> : MonoBehaviour where TDef : Managed
 	public TDef GetDefinitionByType(TEnum type)
 	{
 		if (definitions == null || definitions.Count == 0)
+		{
 			LoadDefinitions();
+		}
 
 		foreach (TDef definition in definitions)
 		{
 			if (definition.type.Equals(type))
+			{
 				return definition;
+			}
 		}
 		return null;
 	}

@@ -16,7 +16,9 @@ public class GameSettings
 	public static void Init()
 	{
 		if (instance != null)
+		{
 			return;
+		}
 
 		instance = new GameSettings();
 
@@ -26,6 +28,8 @@ public class GameSettings
 		instance.buildSettings.PopulateFromJSON(json);
 
 		if (gameSettingsUpdated != null)
+		{
 			gameSettingsUpdated();
+		}
 	}
 }

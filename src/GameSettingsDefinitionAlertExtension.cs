@@ -11,7 +11,9 @@ public static class GameSettingsDefinitionAlertExtension
 		List<AlertGroupDefinition> alerts = new List<AlertGroupDefinition>();
 
 		if (!settings.data.Get<AlertGroupDefinition>("alerts", ref alerts))
+		{
 			return false;
+		}
 
 		foreach (AlertGroupDefinition alert in alerts)
 		{

@@ -25,7 +25,9 @@ public class InputElement : MonoBehaviour
 	public void Touch(InputAction phase, Vector3 position)
 	{
 		if (!enabled || !gameObject.active)
+		{
 			return;
+		}
 
 		if (phase == InputAction.DOWN)
 		{

@@ -13,7 +13,9 @@ public class JSONWrapper
 	public JSONWrapper(string json)
 	{
 		if (string.IsNullOrEmpty(json))
+		{
 			return;
+		}
 
 		try
 		{
@@ -42,7 +44,9 @@ public class JSONWrapper
 	{
 		JsonElement element;
 		if (!TryGetElement(key, out element))
+		{
 			return false;
+		}
 
 		int result;
 		if (element.ValueKind == JsonValueKind.Number && element.TryGetInt32(out result))
@@ -62,7 +66,9 @@ public class JSONWrapper
 	{
 		JsonElement element;
 		if (!TryGetElement(key, out element))
+		{
 			return false;
+		}
 
 		float result;
 		if (element.ValueKind == JsonValueKind.Number && element.TryGetSingle(out result))
@@ -77,7 +83,9 @@ public class JSONWrapper
 	{
 		JsonElement element;
 		if (!TryGetElement(key, out element))
+		{
 			return false;
+		}
 
 		if (element.ValueKind == JsonValueKind.True || element.ValueKind == JsonValueKind.False)
 		{
@@ -94,7 +102,9 @@ public class JSONWrapper
 	{
 		JsonElement element;
 		if (!TryGetElement(key, out element) || element.ValueKind == JsonValueKind.Null)
+		{
 			return false;
+		}
 
 		value = element.ValueKind == JsonValueKind.String ? element.GetString() : element.GetRawText();
 		return true;
@@ -104,7 +114,9 @@ public class JSONWrapper
 	{
 		JsonElement element;
 		if (!TryGetElement(key, out element) || element.ValueKind != JsonValueKind.Array)
+		{
 			return false;
+		}
 
 		List<string> items = new List<string>();
 		foreach (JsonElement item in element.EnumerateArray())
@@ -122,7 +134,9 @@ public class JSONWrapper
 	{
 		JsonElement element;
 		if (!TryGetElement(key, out element) || element.ValueKind != JsonValueKind.Array)
+		{
 			return false;
+		}
 
 		List<T> items = new List<T>();
 		foreach (JsonElement item in element.EnumerateArray())

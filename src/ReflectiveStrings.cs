@@ -17,12 +17,16 @@ public static class ReflectiveStrings
 	public static string GetValue(string text)
 	{
 		if (text == null)
+		{
 			return string.Empty;
+		}
 
 		foreach (KeyValuePair<string, StringGetter> pair in getters)
 		{
 			if (text.Contains(pair.Key))
+			{
 				text = text.Replace(pair.Key, pair.Value());
+			}
 		}
 		return text;
 	}

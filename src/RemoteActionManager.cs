@@ -22,7 +22,9 @@ public static class RemoteActionManager
 	{
 		RemoteActionHandler existing;
 		if (handlers.TryGetValue(type, out existing))
+		{
 			handlers[type] = existing - handler;
+		}
 	}
 
 	public static void HandleRemoteAction(RemoteAction action)
@@ -35,8 +37,12 @@ public static class RemoteActionManager
 
 		RemoteActionHandler handler;
 		if (handlers.TryGetValue(action.type, out handler) && handler != null)
+		{
 			handler(action);
+		}
 		else
+		{
 			Debug.LogWarning("No handler for remote action " + action.type);
+		}
 	}
 }

@@ -15,7 +15,9 @@ public static class ResourceScriptManager
 	{
 		MonoBehaviour instance;
 		if (instances.TryGetValue(typeof(T), out instance) && instance != null)
+		{
 			return (T)instance;
+		}
 
 		Object[] found = Object.FindObjectsOfType(typeof(T));
 		if (found.Length > 0)

@@ -19,24 +19,32 @@ public static class SessionHandler
 	public static void Init()
 	{
 		if (listener == null)
+		{
 			listener = new GameObject("SessionHandler").AddComponent<SessionPauseListener>();
+		}
 
 		if (sessionId != null)
+		{
 			return;
+		}
 
 		if (!PlayerPrefs.HasKey(clientIdKey))
+		{
 			PlayerPrefs.SetString(clientIdKey, NewId());
+		}
 		clientId = PlayerPrefs.GetString(clientIdKey);
 		sessionId = NewId();
 	}
 
-	internal static void StartNewSession()
+	public static void StartNewSession()
 	{
 		sessionId = NewId();
 		Debug.Log("New session " + sessionId);
 
 		if (onNewSession != null)
+		{
 			onNewSession();
+		}
 	}
 
 	static string NewId()

@@ -6,6 +6,8 @@ public class SessionPauseListener : StaticScript
 	void OnApplicationPause(bool paused)
 	{
 		if (!paused)
+		{
 			SessionHandler.StartNewSession();
+		}
 	}
 }

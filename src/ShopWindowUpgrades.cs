@@ -7,259 +7,261 @@ using UnityEngine;
 /// </summary>
 public class ShopWindowUpgrades : ShopWindow
 {
-	public GameWindow gameWindow;
+    public GameWindow gameWindow;
 
-	public IndividualUpgradeButton[] upgradeButtons;
+    public IndividualUpgradeButton[] upgradeButtons;
 
-	[HideInInspector]
-	public int workingPurchaseTotal;
+    [HideInInspector]
+    public int workingPurchaseTotal;
 
-	// All in UpgradeType order, the order of the item buttons, GameWindow's cost texts and ticks.
-	private static UpgradeDefinition.UpgradeType[] singleTypes = {
-		UpgradeDefinition.UpgradeType.BIRDSINGLE,
-		UpgradeDefinition.UpgradeType.HEARTSINGLE,
-		UpgradeDefinition.UpgradeType.PIGSINGLE,
-		UpgradeDefinition.UpgradeType.VOODOOSINGLE,
-		UpgradeDefinition.UpgradeType.EXTRASPEARSINGLE,
-		UpgradeDefinition.UpgradeType.LAVABOOTSSINGLE,
-		UpgradeDefinition.UpgradeType.MAGICSPEARSINGLE
-	};
+    // All in UpgradeType order, the order of the item buttons, GameWindow's cost texts and ticks.
+    private static UpgradeDefinition.UpgradeType[] singleTypes = {
+        UpgradeDefinition.UpgradeType.BIRDSINGLE,
+        UpgradeDefinition.UpgradeType.HEARTSINGLE,
+        UpgradeDefinition.UpgradeType.PIGSINGLE,
+        UpgradeDefinition.UpgradeType.VOODOOSINGLE,
+        UpgradeDefinition.UpgradeType.EXTRASPEARSINGLE,
+        UpgradeDefinition.UpgradeType.LAVABOOTSSINGLE,
+        UpgradeDefinition.UpgradeType.MAGICSPEARSINGLE
+    };
 
-	private static UpgradeDefinition.UpgradeType[] unlimTypes = {
-		UpgradeDefinition.UpgradeType.BIRDUNLIM,
-		UpgradeDefinition.UpgradeType.HEARTUNLIM,
-		UpgradeDefinition.UpgradeType.PIGUNLIM,
-		UpgradeDefinition.UpgradeType.VOODOOUNLIM,
-		UpgradeDefinition.UpgradeType.EXTRASPEARUNLIM,
-		UpgradeDefinition.UpgradeType.LAVABOOTSUNLIM,
-		UpgradeDefinition.UpgradeType.MAGICSPEARUNLIM
-	};
+    private static UpgradeDefinition.UpgradeType[] unlimTypes = {
+        UpgradeDefinition.UpgradeType.BIRDUNLIM,
+        UpgradeDefinition.UpgradeType.HEARTUNLIM,
+        UpgradeDefinition.UpgradeType.PIGUNLIM,
+        UpgradeDefinition.UpgradeType.VOODOOUNLIM,
+        UpgradeDefinition.UpgradeType.EXTRASPEARUNLIM,
+        UpgradeDefinition.UpgradeType.LAVABOOTSUNLIM,
+        UpgradeDefinition.UpgradeType.MAGICSPEARUNLIM
+    };
 
-	// The keys IndividualUpgradeButton reads for an upgrade owned for good.
-	private static string[] unlimKeys = { "birdUpgrade", "heartUpgrade", "pigUpgrade", "voodooUpgrade", "extraSpear", "lavaBoots", "magicSpear" };
+    // The keys IndividualUpgradeButton reads for an upgrade owned for good.
+    private static string[] unlimKeys = { "birdUpgrade", "heartUpgrade", "pigUpgrade", "voodooUpgrade", "extraSpear", "lavaBoots", "magicSpear" };
 
-	private bool[] chosenUpgrades = new bool[7];
+    private bool[] chosenUpgrades = new bool[7];
 
-	private int upgradeOffered;
+    private int upgradeOffered;
 
-	private bool onUnlimScreen
-	{
-		get { return gameWindow.shopWindowUpgradesUnlim == this; }
-	}
+    private bool onUnlimScreen
+    {
+        get { return this.gameWindow.shopWindowUpgradesUnlim == this; }
+    }
 
-	protected override void Button1Action()
-	{
-		ItemButton(UpgradeType.BIRD);
-	}
+    protected override void Button1Action()
+    {
+        this.ItemButton(UpgradeType.BIRD);
+    }
 
-	protected override void Button2Action()
-	{
-		ItemButton(UpgradeType.HEART);
-	}
+    protected override void Button2Action()
+    {
+        this.ItemButton(UpgradeType.HEART);
+    }
 
-	protected override void Button3Action()
-	{
-		ItemButton(UpgradeType.PIG);
-	}
+    protected override void Button3Action()
+    {
+        this.ItemButton(UpgradeType.PIG);
+    }
 
-	protected override void Button4Action()
-	{
-		ItemButton(UpgradeType.VOODOO);
-	}
+    protected override void Button4Action()
+    {
+        this.ItemButton(UpgradeType.VOODOO);
+    }
 
-	protected override void Button5Action()
-	{
-		ItemButton(UpgradeType.EXTRASPEAR);
-	}
+    protected override void Button5Action()
+    {
+        this.ItemButton(UpgradeType.EXTRASPEAR);
+    }
 
-	protected override void Button6Action()
-	{
-		ItemButton(UpgradeType.LAVABOOTS);
-	}
+    protected override void Button6Action()
+    {
+        this.ItemButton(UpgradeType.LAVABOOTS);
+    }
 
-	protected override void Button7Action()
-	{
-		ItemButton(UpgradeType.MAGICSPEAR);
-	}
+    protected override void Button7Action()
+    {
+        this.ItemButton(UpgradeType.MAGICSPEAR);
+    }
 
-	protected override void Button8Action()
-	{
-		if (!onUnlimScreen)
-		{
-			gameWindow.OpenScreen("unlimUpgradesScreen");
-		}
-	}
+    protected override void Button8Action()
+    {
+        if (!this.onUnlimScreen)
+        {
+            this.gameWindow.OpenScreen("unlimUpgradesScreen");
+        }
+    }
 
-	protected override void YesButtonAction()
-	{
-		if (ableToAffordUnlimUpgrade)
-		{
-			int cost = UpgradeManager.instance.GetDefinitionByType(unlimTypes[upgradeOffered]).cost;
-			PlayerPrefs.SetInt("totalGems", PlayerPrefs.GetInt("totalGems", 0) - cost);
-			PlayerPrefs.SetInt(unlimKeys[upgradeOffered], 1);
-			ChangeWoodenDialogBoxState(false, false, true);
+    protected override void YesButtonAction()
+    {
+        if (this.ableToAffordUnlimUpgrade)
+        {
+            int cost = UpgradeManager.instance.GetDefinitionByType(ShopWindowUpgrades.unlimTypes[this.upgradeOffered]).cost;
+            PlayerPrefs.SetInt("totalGems", PlayerPrefs.GetInt("totalGems", 0) - cost);
+            PlayerPrefs.SetInt(ShopWindowUpgrades.unlimKeys[this.upgradeOffered], 1);
+            this.ChangeWoodenDialogBoxState(false, false, true);
 
-			gameWindow.shopWindowUpgradesSingle.SetWhichUpgradesHaveBeenBoughtUnlimited();
-			gameWindow.shopWindowUpgradesSingle.SetActiveTicks();
-			gameWindow.shopWindowUpgradesSingle.DisplayCostsOfAllUpgrades();
-			gameWindow.UpdateGUI();
-		}
-		else if (goToGemsShop)
-		{
-			goToGemsShop = false;
-			ChangeWoodenDialogBoxState(false, false, true);
-			gameWindow.SetReturnWindow(GameWindow.ReturnWindows.UNLIMUPGRADES);
-			gameWindow.OpenIapWindow();
-		}
-		else if (goToCoinsShop)
-		{
-			goToCoinsShop = false;
-			ChangeWoodenDialogBoxState(false, false, false);
-			gameWindow.SetReturnWindow(GameWindow.ReturnWindows.SINGLEUPGRADES);
-			gameWindow.OpenIapWindow();
-		}
-	}
+            this.gameWindow.shopWindowUpgradesSingle.SetWhichUpgradesHaveBeenBoughtUnlimited();
+            this.gameWindow.shopWindowUpgradesSingle.SetActiveTicks();
+            this.gameWindow.shopWindowUpgradesSingle.DisplayCostsOfAllUpgrades();
+            this.gameWindow.UpdateGUI();
+        }
+        else if (this.goToGemsShop)
+        {
+            this.goToGemsShop = false;
+            this.ChangeWoodenDialogBoxState(false, false, true);
+            this.gameWindow.SetReturnWindow(GameWindow.ReturnWindows.UNLIMUPGRADES);
+            this.gameWindow.OpenIapWindow();
+        }
+        else if (this.goToCoinsShop)
+        {
+            this.goToCoinsShop = false;
+            this.ChangeWoodenDialogBoxState(false, false, false);
+            this.gameWindow.SetReturnWindow(GameWindow.ReturnWindows.SINGLEUPGRADES);
+            this.gameWindow.OpenIapWindow();
+        }
+    }
 
-	protected override void NoButtonAction()
-	{
-		goToGemsShop = false;
-		goToCoinsShop = false;
-		ChangeWoodenDialogBoxState(false, false, true);
-	}
+    protected override void NoButtonAction()
+    {
+        this.goToGemsShop = false;
+        this.goToCoinsShop = false;
+        this.ChangeWoodenDialogBoxState(false, false, true);
+    }
 
-	/// <summary>
-	/// An upgrade owned for good is never chosen again: it is always on.
-	/// </summary>
-	private void ItemButton(UpgradeType upgrade)
-	{
-		int i = (int)upgrade;
-		if (IsOwnedUnlimited(i))
-			return;
+    /// <summary>
+    /// An upgrade owned for good is never chosen again: it is always on.
+    /// </summary>
+    private void ItemButton(UpgradeType upgrade)
+    {
+        int i = (int)upgrade;
+        if (this.IsOwnedUnlimited(i))
+        {
+            return;
+        }
 
-		if (onUnlimScreen)
-		{
-			UpgradeDefinition definition = UpgradeManager.instance.GetDefinitionByType(unlimTypes[i]);
-			if (PlayerPrefs.GetInt("totalGems", 0) >= definition.cost)
-			{
-				upgradeOffered = i;
-				ableToAffordUnlimUpgrade = true;
-				ChangeWoodenDialogBoxState(true, true, true, definition);
-			}
-			else
-			{
-				ChangeWoodenDialogBoxState(true, false, true);
-			}
-		}
-		else
-		{
-			chosenUpgrades[i] = !chosenUpgrades[i];
-			UpdateWorkingPurchaseTotal();
-			SetActiveTicks();
-			DisplayCostsOfAllUpgrades();
-		}
-	}
+        if (this.onUnlimScreen)
+        {
+            UpgradeDefinition definition = UpgradeManager.instance.GetDefinitionByType(ShopWindowUpgrades.unlimTypes[i]);
+            if (PlayerPrefs.GetInt("totalGems", 0) >= definition.cost)
+            {
+                this.upgradeOffered = i;
+                this.ableToAffordUnlimUpgrade = true;
+                this.ChangeWoodenDialogBoxState(true, true, true, definition);
+            }
+            else
+            {
+                this.ChangeWoodenDialogBoxState(true, false, true);
+            }
+        }
+        else
+        {
+            this.chosenUpgrades[i] = !this.chosenUpgrades[i];
+            this.UpdateWorkingPurchaseTotal();
+            this.SetActiveTicks();
+            this.DisplayCostsOfAllUpgrades();
+        }
+    }
 
-	private bool IsOwnedUnlimited(int i)
-	{
-		return PlayerPrefs.GetInt(unlimKeys[i], 0) == 1 || PlayerPrefs.GetInt("unlockedAllUpgrades", 0) == 1;
-	}
+    private bool IsOwnedUnlimited(int i)
+    {
+        return PlayerPrefs.GetInt(ShopWindowUpgrades.unlimKeys[i], 0) == 1 || PlayerPrefs.GetInt("unlockedAllUpgrades", 0) == 1;
+    }
 
-	private void UpdateWorkingPurchaseTotal()
-	{
-		workingPurchaseTotal = 0;
-		for (int i = 0; i < chosenUpgrades.Length; i++)
-		{
-			if (chosenUpgrades[i])
-			{
-				workingPurchaseTotal += UpgradeManager.instance.GetDefinitionByType(singleTypes[i]).cost;
-			}
-		}
-	}
+    private void UpdateWorkingPurchaseTotal()
+    {
+        this.workingPurchaseTotal = 0;
+        for (int i = 0; i < this.chosenUpgrades.Length; i++)
+        {
+            if (this.chosenUpgrades[i])
+            {
+                this.workingPurchaseTotal += UpgradeManager.instance.GetDefinitionByType(ShopWindowUpgrades.singleTypes[i]).cost;
+            }
+        }
+    }
 
-	public void SetWhichUpgradesHaveBeenBoughtUnlimited()
-	{
-		for (int i = 0; i < upgradeButtons.Length; i++)
-		{
-			upgradeButtons[i].SetBg();
-		}
-		for (int i = 0; i < chosenUpgrades.Length; i++)
-		{
-			if (IsOwnedUnlimited(i))
-			{
-				chosenUpgrades[i] = false;
-			}
-		}
-		UpdateWorkingPurchaseTotal();
-	}
+    public void SetWhichUpgradesHaveBeenBoughtUnlimited()
+    {
+        for (int i = 0; i < this.upgradeButtons.Length; i++)
+        {
+            this.upgradeButtons[i].SetBg();
+        }
+        for (int i = 0; i < this.chosenUpgrades.Length; i++)
+        {
+            if (this.IsOwnedUnlimited(i))
+            {
+                this.chosenUpgrades[i] = false;
+            }
+        }
+        this.UpdateWorkingPurchaseTotal();
+    }
 
-	public void ActivateUpgradesUsedLastGame()
-	{
-		for (int i = 0; i < chosenUpgrades.Length; i++)
-		{
-			chosenUpgrades[i] = PlayerPrefs.GetInt(unlimKeys[i] + "UsedLastGame", 0) == 1 && !IsOwnedUnlimited(i);
-		}
-		UpdateWorkingPurchaseTotal();
-	}
+    public void ActivateUpgradesUsedLastGame()
+    {
+        for (int i = 0; i < this.chosenUpgrades.Length; i++)
+        {
+            this.chosenUpgrades[i] = PlayerPrefs.GetInt(ShopWindowUpgrades.unlimKeys[i] + "UsedLastGame", 0) == 1 && !this.IsOwnedUnlimited(i);
+        }
+        this.UpdateWorkingPurchaseTotal();
+    }
 
-	public void SetActiveTicks()
-	{
-		for (int i = 0; i < gameWindow.singleUpgradeTicks.Length; i++)
-		{
-			gameWindow.EnableRenderersRecursively(gameWindow.singleUpgradeTicks[i].transform, chosenUpgrades[i]);
-		}
-	}
+    public void SetActiveTicks()
+    {
+        for (int i = 0; i < this.gameWindow.singleUpgradeTicks.Length; i++)
+        {
+            this.gameWindow.EnableRenderersRecursively(this.gameWindow.singleUpgradeTicks[i].transform, this.chosenUpgrades[i]);
+        }
+    }
 
-	public void DisplayCostsOfAllUpgrades()
-	{
-		tk2dTextMesh[] singleCosts = { gameWindow.upgradeCost1, gameWindow.upgradeCost2, gameWindow.upgradeCost3, gameWindow.upgradeCost4, gameWindow.upgradeCost5, gameWindow.upgradeCost6, gameWindow.upgradeCost7 };
-		tk2dTextMesh[] unlimCosts = { gameWindow.upgradeUnlimGemsCost1, gameWindow.upgradeUnlimGemsCost2, gameWindow.upgradeUnlimGemsCost3, gameWindow.upgradeUnlimGemsCost4, gameWindow.upgradeUnlimGemsCost5, gameWindow.upgradeUnlimGemsCost6, gameWindow.upgradeUnlimGemsCost7 };
+    public void DisplayCostsOfAllUpgrades()
+    {
+        tk2dTextMesh[] singleCosts = { this.gameWindow.upgradeCost1, this.gameWindow.upgradeCost2, this.gameWindow.upgradeCost3, this.gameWindow.upgradeCost4, this.gameWindow.upgradeCost5, this.gameWindow.upgradeCost6, this.gameWindow.upgradeCost7 };
+        tk2dTextMesh[] unlimCosts = { this.gameWindow.upgradeUnlimGemsCost1, this.gameWindow.upgradeUnlimGemsCost2, this.gameWindow.upgradeUnlimGemsCost3, this.gameWindow.upgradeUnlimGemsCost4, this.gameWindow.upgradeUnlimGemsCost5, this.gameWindow.upgradeUnlimGemsCost6, this.gameWindow.upgradeUnlimGemsCost7 };
 
-		for (int i = 0; i < singleTypes.Length; i++)
-		{
-			int singleCost = UpgradeManager.instance.GetDefinitionByType(singleTypes[i]).cost;
-			int unlimCost = UpgradeManager.instance.GetDefinitionByType(unlimTypes[i]).cost;
-			singleCosts[i].text = singleCost.ToString();
-			singleCosts[i].Commit();
-			unlimCosts[i].text = unlimCost.ToString();
-			unlimCosts[i].Commit();
-		}
+        for (int i = 0; i < ShopWindowUpgrades.singleTypes.Length; i++)
+        {
+            int singleCost = UpgradeManager.instance.GetDefinitionByType(ShopWindowUpgrades.singleTypes[i]).cost;
+            int unlimCost = UpgradeManager.instance.GetDefinitionByType(ShopWindowUpgrades.unlimTypes[i]).cost;
+            singleCosts[i].text = singleCost.ToString();
+            singleCosts[i].Commit();
+            unlimCosts[i].text = unlimCost.ToString();
+            unlimCosts[i].Commit();
+        }
 
-		gameWindow.totalCostForSingleUpgrades.text = workingPurchaseTotal.ToString();
-		gameWindow.totalCostForSingleUpgrades.Commit();
-	}
+        this.gameWindow.totalCostForSingleUpgrades.text = this.workingPurchaseTotal.ToString();
+        this.gameWindow.totalCostForSingleUpgrades.Commit();
+    }
 
-	/// <summary>
-	/// Takes the coins for the chosen upgrades and hands them, with the ones owned for good, to
-	/// the player. Too few coins leaves everything as it was and offers the coins shop.
-	/// </summary>
-	public bool CanBuyAllSingleUpgrades()
-	{
-		int coins = PlayerPrefs.GetInt("totalCoins", 0);
-		if (coins < workingPurchaseTotal)
-		{
-			ChangeWoodenDialogBoxState(true, false, false);
-			return false;
-		}
+    /// <summary>
+    /// Takes the coins for the chosen upgrades and hands them, with the ones owned for good, to
+    /// the player. Too few coins leaves everything as it was and offers the coins shop.
+    /// </summary>
+    public bool CanBuyAllSingleUpgrades()
+    {
+        int coins = PlayerPrefs.GetInt("totalCoins", 0);
+        if (coins < this.workingPurchaseTotal)
+        {
+            this.ChangeWoodenDialogBoxState(true, false, false);
+            return false;
+        }
 
-		PlayerPrefs.SetInt("totalCoins", coins - workingPurchaseTotal);
-		for (int i = 0; i < chosenUpgrades.Length; i++)
-		{
-			PlayerPrefs.SetInt(unlimKeys[i] + "UsedLastGame", chosenUpgrades[i] ? 1 : 0);
-		}
+        PlayerPrefs.SetInt("totalCoins", coins - this.workingPurchaseTotal);
+        for (int i = 0; i < this.chosenUpgrades.Length; i++)
+        {
+            PlayerPrefs.SetInt(ShopWindowUpgrades.unlimKeys[i] + "UsedLastGame", this.chosenUpgrades[i] ? 1 : 0);
+        }
 
-		PlayerMovement playerMovement = gameWindow.playerMovement;
-		playerMovement.boughtBirdUpgrade = HasUpgrade(UpgradeType.BIRD);
-		playerMovement.boughtHeartUpgrade = HasUpgrade(UpgradeType.HEART);
-		playerMovement.boughtPigUpgrade = HasUpgrade(UpgradeType.PIG);
-		playerMovement.boughtVoodooUpgrade = HasUpgrade(UpgradeType.VOODOO);
-		playerMovement.boughtExtraSpearUpgrade = HasUpgrade(UpgradeType.EXTRASPEAR);
-		playerMovement.boughtLavaBootsUpgrade = HasUpgrade(UpgradeType.LAVABOOTS);
-		playerMovement.boughtMagicSpearUpgrade = HasUpgrade(UpgradeType.MAGICSPEAR);
-		return true;
-	}
+        PlayerMovement playerMovement = this.gameWindow.playerMovement;
+        playerMovement.boughtBirdUpgrade = this.HasUpgrade(UpgradeType.BIRD);
+        playerMovement.boughtHeartUpgrade = this.HasUpgrade(UpgradeType.HEART);
+        playerMovement.boughtPigUpgrade = this.HasUpgrade(UpgradeType.PIG);
+        playerMovement.boughtVoodooUpgrade = this.HasUpgrade(UpgradeType.VOODOO);
+        playerMovement.boughtExtraSpearUpgrade = this.HasUpgrade(UpgradeType.EXTRASPEAR);
+        playerMovement.boughtLavaBootsUpgrade = this.HasUpgrade(UpgradeType.LAVABOOTS);
+        playerMovement.boughtMagicSpearUpgrade = this.HasUpgrade(UpgradeType.MAGICSPEAR);
+        return true;
+    }
 
-	private bool HasUpgrade(UpgradeType upgrade)
-	{
-		return chosenUpgrades[(int)upgrade] || IsOwnedUnlimited((int)upgrade);
-	}
+    private bool HasUpgrade(UpgradeType upgrade)
+    {
+        return this.chosenUpgrades[(int)upgrade] || this.IsOwnedUnlimited((int)upgrade);
+    }
 }

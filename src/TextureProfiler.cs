@@ -7,7 +7,9 @@ public class TextureProfiler
 	public static TextureProfiler GetInstance()
 	{
 		if (instance == null)
+		{
 			instance = new TextureProfiler();
+		}
 		return instance;
 	}
 
