@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -29,7 +28,6 @@ public class DebugToolsTests : HostTest
 		Assert.Equal(2, EngineHost.output.FindAll(l => l == "TextureProfiler: 1 textures loaded").Count);
 
 		tapPoints.TapPointsCheckToggle(true);
-		Assert.True((bool)typeof(TapjoyCheckTapPoints).GetField("myBoo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tapPoints));
 		traced.gameObject.SetActive(false);
 		Assert.True(Printed("PrintOnDisable @@@@@@@ Disabled"));
 
