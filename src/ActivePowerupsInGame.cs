@@ -29,11 +29,12 @@ public class ActivePowerupsInGame : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// active is only ever set true here and never reset, so an icon stays bright on later game
-	/// starts.
+	/// active is worked out afresh on each game start, so an icon is only bright while its upgrade
+	/// is on.
 	/// </summary>
 	void GameStart()
 	{
+		active = false;
 		if (upgradeTypeE == UpgradeType.BIRD && playerMovement.birdUpgrade)
 		{
 			active = true;

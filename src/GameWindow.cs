@@ -2191,7 +2191,7 @@ public class GameWindow : Window
         AuthWWWFrom auth = new AuthWWWFrom(form);
         auth.Populate();
         auth.AddAuthKey(GameSettings.instance.buildSettings.projectKey);
-        WWW www = new WWW("http://www.dallenex.com/conv/27/", form);
+        WWW www = new WWW("https://www.dallenex.com/conv/27/", form);
 		yield return www;
 		
 		Debug.Log(www.text);

@@ -354,8 +354,10 @@ public class InGameObject : MonoBehaviour {
 				}
 			}
 			
-			// Face time is pinned at 0 every frame, so the panic clip holds its first pose.
-			spriteAnim["PigSpearPanic"].time = 0;
+			// Face time is pinned at 0 until a spear comes close, then the panic clip plays.
+			if (spearCloseBehind == false){
+				spriteAnim["PigSpearPanic"].time = 0;
+			}
 		}
 		
 		if (objectType == ObjectType.MOVINGBIRD && base.enabled == true){

@@ -274,7 +274,7 @@ public class MainMenuWindowNew : Window
         auth.Populate();
         auth.Add("bestscore", score);
         auth.AddAuthKey(GameSettings.instance.buildSettings.projectKey);
-        WWW www = new WWW("http://scores.example/studio/voodoorun/global/", form);
+        WWW www = new WWW("https://scores.example/studio/voodoorun/global/", form);
         // Waits until the request has finished before the reply text is read.
         yield return www;
         JSONWrapper json = new JSONWrapper(www.text);

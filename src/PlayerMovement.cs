@@ -1872,15 +1872,15 @@ public class PlayerMovement : MonoBehaviour
             }
         }
 
-        // The pause length is kept up to date during the pause so the invincibility end moves back
-        // by that amount.
+        // Each paused frame's time is added, so every pause moves the invincibility and magic spear
+        // ends back by its length.
         if(invincible && gamePaused)
         {
-            timeToAddToInvinFromPause = Time.timeSinceLevelLoad - timeGameWasPaused;
+            timeToAddToInvinFromPause += Time.deltaTime;
         }
         if(magicSpearActive && gamePaused)
         {
-            timeToAddToMagicSpearFromPause = Time.timeSinceLevelLoad - timeGameWasPaused;
+            timeToAddToMagicSpearFromPause += Time.deltaTime;
         }
     }
 
@@ -2359,8 +2359,8 @@ public class PlayerMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// The pause time is saved so invincibility can add the paused span to its end. The animation
-    /// speeds are set to zero rather than stopped, so they resume where they were.
+    /// While paused, Update adds each frame's time to the invincibility and magic spear ends. The
+    /// animation speeds are set to zero rather than stopped, so they resume where they were.
     /// </summary>
     public void PauseGame(bool boo)
     {

@@ -42,7 +42,7 @@ public class SpearHitTesting : MonoBehaviour
 			{
 				pos = transform.position;
 				
-				for (int i = 0; i < floorManager.spearableBalloon.Length; i++)
+				for (int i = 0; active && i < floorManager.spearableBalloon.Length; i++)
 				{
 					// Based on type, check hit spearable type 
 					if (floorManager.spearableBalloon[i].enabled)
@@ -159,7 +159,7 @@ public class SpearHitTesting : MonoBehaviour
 				}
 				
 				// Flying bird - only one type, always supposed to be spearable
-				for (int i = 0; i < floorManager.spearableFlying.Length; i++)  // Normal birds only
+				for (int i = 0; active && i < floorManager.spearableFlying.Length; i++)  // Normal birds only
 				{
 					
 					
@@ -205,7 +205,7 @@ public class SpearHitTesting : MonoBehaviour
 					}
 				}
 				
-				for (int i = 0; i < floorManager.magicSpearBalloon.Length; i++)
+				for (int i = 0; active && i < floorManager.magicSpearBalloon.Length; i++)
 				{
 					if (floorManager.magicSpearBalloon[i].enabled)
 					{
