@@ -32,10 +32,10 @@ public class CharacterManager : MonoBehaviour {
 		characterInGui.transform.position = new Vector3(-100, -100, -100);
 		
 		//remove equiped item
-		tk2dSprite nSprite = characterInGui.transform.Find("LLeg").GetComponent<tk2dSprite>();
+		tk2dSprite lLegSprite = characterInGui.transform.Find("LLeg").GetComponent<tk2dSprite>();
 		tk2dSprite lArmSprite = characterInGui.transform.Find("LArm").GetComponent<tk2dSprite>();
 
-		nSprite.spriteId = nSprite.GetSpriteIdByName("Lleg");
+		lLegSprite.spriteId = lLegSprite.GetSpriteIdByName("Lleg");
 		lArmSprite.spriteId = lArmSprite.GetSpriteIdByName("Larm_Open");
 		
 		Renderer spearRenderer = characterInGui.transform.Find("LArm/SpearImage-NotThrown").GetComponent<Renderer>();

@@ -7,14 +7,14 @@ public static class GameSettingsDefinitionTrackingExtension {
     /// absent or nothing matches, leaving definition untouched.
     /// </summary>
     public static bool GetIxveroItem(this GameSettingsDefinition settings, ref IxveroItem definition, string name) {
-        List<IxveroItemDefinition> limits = new List<IxveroItemDefinition>();
+        List<IxveroItemDefinition> items = new List<IxveroItemDefinition>();
         
-        if (!settings.data.Get<IxveroItemDefinition>("tracking", ref limits))
+        if (!settings.data.Get<IxveroItemDefinition>("tracking", ref items))
             return false;
         
-        foreach (IxveroItemDefinition limitData in limits) {
-            if (limitData.name == name) {
-                definition = limitData;
+        foreach (IxveroItemDefinition item in items) {
+            if (item.name == name) {
+                definition = item;
                 return true;
             }
         }

@@ -55,11 +55,11 @@ public class Ixvero {
             return;
 
         if (Application.internetReachability != NetworkReachability.NotReachable && GameSettings.instance.definition.ixveroEnabled) {
-            io.StartCoroutine(AysncTrack(item));
+            io.StartCoroutine(AsyncTrack(item));
         }
     }
     
-    static IEnumerator AysncTrack(IxveroItem item) {
+    static IEnumerator AsyncTrack(IxveroItem item) {
         // An empty item url falls back to the built-in endpoint.
         string url = item.url == string.Empty ? "http://tracking.example/raw/plot.txt" : item.url;
         url += "?ca=" + item.campaignID;

@@ -188,9 +188,9 @@ public class MainMenuWindow : Window
     /// Recolors one row from its saved PlayerPrefs value; an unrecognized name changes nothing. The
     /// same index range rule as in Awake applies to each key.
     /// </summary>
-    void SetRenderers(string obj)
+    void SetRenderers(string row)
     {
-        if (obj == "bird")
+        if (row == "bird")
         {
             for (int i = 0; i < birdButtonsR.Length; i++)
             {
@@ -200,7 +200,7 @@ public class MainMenuWindow : Window
             birdButtonsR[PlayerPrefs.GetInt("birdChance")].material.color = Color.blue;
 
         }
-        else if (obj == "pig")
+        else if (row == "pig")
         {
             for (int i = 0; i < pigButtonsR.Length; i++)
             {
@@ -210,7 +210,7 @@ public class MainMenuWindow : Window
             pigButtonsR[PlayerPrefs.GetInt("pigChance")].material.color = Color.blue;
 
         }
-        else if (obj == "voodoo")
+        else if (row == "voodoo")
         {
             for (int i = 0; i < voodooButtonsR.Length; i++)
             {
@@ -220,7 +220,7 @@ public class MainMenuWindow : Window
             voodooButtonsR[PlayerPrefs.GetInt("voodooChance")].material.color = Color.blue;
 
         }
-        else if (obj == "heart")
+        else if (row == "heart")
         {
             for (int i = 0; i < heartButtonsR.Length; i++)
             {
@@ -230,7 +230,7 @@ public class MainMenuWindow : Window
             heartButtonsR[PlayerPrefs.GetInt("heartChance")].material.color = Color.blue;
 
         }
-        else if (obj == "spears")
+        else if (row == "spears")
         {
             for (int i = 0; i < spearsButtonsR.Length; i++)
             {
@@ -240,7 +240,7 @@ public class MainMenuWindow : Window
             spearsButtonsR[PlayerPrefs.GetInt("spears")].material.color = Color.blue;
 
         }
-        else if (obj == "lives")
+        else if (row == "lives")
         {
             for (int i = 0; i < livesButtonsR.Length; i++)
             {
