@@ -6,8 +6,7 @@ public class ChangeCoinsTextOnBird : MonoBehaviour {
 	public PlayerMovement playerMovement;
 	
 	void Start(){
-		var GoName = GameObject.Find("PlayerMovement-FeetPos");
-		playerMovement = GoName.GetComponent<PlayerMovement>();
+		playerMovement = GameObject.Find("PlayerMovement-FeetPos").GetComponent<PlayerMovement>();
 	
 		// Shows the bird reward with the bonus multiplier applied, e.g. 10 coins with multiplier 2
 		// shows "+30".

@@ -344,8 +344,7 @@ public class FloorManager : MonoBehaviour {
 		pfXb = newPosition.x + scale.x / 2;
 		pfY = newPosition.y + scale.y / 2;
 				
-		PlatformPositionsObject temporaryPosition = new PlatformPositionsObject(pfXa, pfXb, pfY);
-		PlatformsPositionsArray[pfIndex] = temporaryPosition;
+		PlatformsPositionsArray[pfIndex] = new PlatformPositionsObject(pfXa, pfXb, pfY);
 		
 		randomObsIndex = Random.Range(0, obstaclesInScene.Length);
 		randomWepIndex = Random.Range(0, weaponsInScene.Length);

@@ -2467,28 +2467,20 @@ public class GameWindow : Window
 	private void GetCurrentIapValues()
 	{
 		// Store amounts are truncated to int for thousands grouping.
-		int token = (int)StoreHandler.amountOfCoins1;
-		int token2 = (int)StoreHandler.amountOfCoins2;
-		int token3 = (int)StoreHandler.amountOfCoins3;
-		int token4 = (int)StoreHandler.amountOfCoins4;
-		coinsAmount1.text = StringExtensions.ThousandSeperate(token) + " Coins";
-		coinsAmount2.text = StringExtensions.ThousandSeperate(token2) + " Coins";
-		coinsAmount3.text = StringExtensions.ThousandSeperate(token3) + " Coins";
-		coinsAmount4.text = StringExtensions.ThousandSeperate(token4) + " Coins";
+		coinsAmount1.text = StringExtensions.ThousandSeperate((int)StoreHandler.amountOfCoins1) + " Coins";
+		coinsAmount2.text = StringExtensions.ThousandSeperate((int)StoreHandler.amountOfCoins2) + " Coins";
+		coinsAmount3.text = StringExtensions.ThousandSeperate((int)StoreHandler.amountOfCoins3) + " Coins";
+		coinsAmount4.text = StringExtensions.ThousandSeperate((int)StoreHandler.amountOfCoins4) + " Coins";
 		
 		coinsAmount1.Commit();
 		coinsAmount2.Commit();
 		coinsAmount3.Commit();
 		coinsAmount4.Commit();
 		
-		token = (int)StoreHandler.amountOfGems1;
-		token2 = (int)StoreHandler.amountOfGems2;
-		token3 = (int)StoreHandler.amountOfGems3;
-		token4 = (int)StoreHandler.amountOfGems4;
-		gemsAmount1.text = StringExtensions.ThousandSeperate(token) + " Gems";
-		gemsAmount2.text = StringExtensions.ThousandSeperate(token2) + " Gems";
-		gemsAmount3.text = StringExtensions.ThousandSeperate(token3) + " Gems";
-		gemsAmount4.text = StringExtensions.ThousandSeperate(token4) + " Gems";
+		gemsAmount1.text = StringExtensions.ThousandSeperate((int)StoreHandler.amountOfGems1) + " Gems";
+		gemsAmount2.text = StringExtensions.ThousandSeperate((int)StoreHandler.amountOfGems2) + " Gems";
+		gemsAmount3.text = StringExtensions.ThousandSeperate((int)StoreHandler.amountOfGems3) + " Gems";
+		gemsAmount4.text = StringExtensions.ThousandSeperate((int)StoreHandler.amountOfGems4) + " Gems";
 		
 		gemsAmount1.Commit();
 		gemsAmount2.Commit();

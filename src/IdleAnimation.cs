@@ -53,8 +53,7 @@ public class IdleAnimation : MonoBehaviour {
 	}
 
 	void Start(){
-		GameObject gameObj = GameObject.Find("PlayerMovement-FeetPos");
-		playerMovement = gameObj.GetComponent<PlayerMovement>();
+		playerMovement = GameObject.Find("PlayerMovement-FeetPos").GetComponent<PlayerMovement>();
 		
 		// Blinking runs only for characters below index 15.
 		if(gameWindow.characterSelected < 15){

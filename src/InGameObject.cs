@@ -106,14 +106,10 @@ public class InGameObject : MonoBehaviour {
 	
 		// game scripts
 	
-		var floorManagerGoName = GameObject.Find("FloorManager");
-		floorManager = floorManagerGoName.GetComponent<FloorManager>();
-		var playerMovementGoName = GameObject.Find("PlayerMovement-FeetPos");
-		playerMovement = playerMovementGoName.GetComponent<PlayerMovement>();
-		var gameWindowGoName = GameObject.Find("GameWindow");
-		gameWindow = gameWindowGoName.GetComponent<GameWindow>();
-		var inGameObjectManagerGoName = GameObject.Find("InGameObjectManager");
-		inGameObjectManager = inGameObjectManagerGoName.GetComponent<InGameObjectManager>();
+		floorManager = GameObject.Find("FloorManager").GetComponent<FloorManager>();
+		playerMovement = GameObject.Find("PlayerMovement-FeetPos").GetComponent<PlayerMovement>();
+		gameWindow = GameObject.Find("GameWindow").GetComponent<GameWindow>();
+		inGameObjectManager = GameObject.Find("InGameObjectManager").GetComponent<InGameObjectManager>();
 		
 		heightOfCharacter = 1.8f;
 	

@@ -303,21 +303,17 @@ public class MainMenuWindowNew : Window
             CBBinding.showMoreApps();
             print("Did it show more apps?");
         }
-        else if (
-            (string)GameSettings.instance.definition.moreGamesType == "external"
-        )
+        else if (GameSettings.instance.definition.moreGamesType == "external")
         {
             print("moreGamesType == external");
             Tracking.TrackThisWithString("ClickMoreGames", "External");
-            string uRL = (string)GameSettings.instance.definition.moreGamesURL;
-            Application.OpenURL(uRL);
+            Application.OpenURL(GameSettings.instance.definition.moreGamesURL);
         }
         else
         {
             print("moreGamesType == something other than external");
             Tracking.TrackThisWithString("ClickMoreGames", "StudioOnItunes");
-            string uRL2 = "https://itunes.apple.com/us/artist/example-studio/id000000000?uo=4";
-            Application.OpenURL(uRL2);
+            Application.OpenURL("https://itunes.apple.com/us/artist/example-studio/id000000000?uo=4");
         }
     }
 
@@ -593,26 +589,18 @@ public class MainMenuWindowNew : Window
     {
         // The store amounts are cast to int before thousand separation. For example, 12000 is
         // shown as "12,000 Coins" when the separator is a comma.
-        int num = (int)StoreHandler.amountOfCoins1;
-        int num2 = (int)StoreHandler.amountOfCoins2;
-        int num3 = (int)StoreHandler.amountOfCoins3;
-        int num4 = (int)StoreHandler.amountOfCoins4;
-        this.coinsAmount1.text = StringExtensions.ThousandSeperate(num) + " Coins";
-        this.coinsAmount2.text = StringExtensions.ThousandSeperate(num2) + " Coins";
-        this.coinsAmount3.text = StringExtensions.ThousandSeperate(num3) + " Coins";
-        this.coinsAmount4.text = StringExtensions.ThousandSeperate(num4) + " Coins";
+        this.coinsAmount1.text = StringExtensions.ThousandSeperate((int)StoreHandler.amountOfCoins1) + " Coins";
+        this.coinsAmount2.text = StringExtensions.ThousandSeperate((int)StoreHandler.amountOfCoins2) + " Coins";
+        this.coinsAmount3.text = StringExtensions.ThousandSeperate((int)StoreHandler.amountOfCoins3) + " Coins";
+        this.coinsAmount4.text = StringExtensions.ThousandSeperate((int)StoreHandler.amountOfCoins4) + " Coins";
         this.coinsAmount1.Commit();
         this.coinsAmount2.Commit();
         this.coinsAmount3.Commit();
         this.coinsAmount4.Commit();
-        num = (int)StoreHandler.amountOfGems1;
-        num2 = (int)StoreHandler.amountOfGems2;
-        num3 = (int)StoreHandler.amountOfGems3;
-        num4 = (int)StoreHandler.amountOfGems4;
-        this.gemsAmount1.text = StringExtensions.ThousandSeperate(num) + " Gems";
-        this.gemsAmount2.text = StringExtensions.ThousandSeperate(num2) + " Gems";
-        this.gemsAmount3.text = StringExtensions.ThousandSeperate(num3) + " Gems";
-        this.gemsAmount4.text = StringExtensions.ThousandSeperate(num4) + " Gems";
+        this.gemsAmount1.text = StringExtensions.ThousandSeperate((int)StoreHandler.amountOfGems1) + " Gems";
+        this.gemsAmount2.text = StringExtensions.ThousandSeperate((int)StoreHandler.amountOfGems2) + " Gems";
+        this.gemsAmount3.text = StringExtensions.ThousandSeperate((int)StoreHandler.amountOfGems3) + " Gems";
+        this.gemsAmount4.text = StringExtensions.ThousandSeperate((int)StoreHandler.amountOfGems4) + " Gems";
         this.gemsAmount1.Commit();
         this.gemsAmount2.Commit();
         this.gemsAmount3.Commit();

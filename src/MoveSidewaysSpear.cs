@@ -13,8 +13,7 @@ public class MoveSidewaysSpear : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		GameObject go2 = GameObject.Find("PlayerMovement-FeetPos");
-		playerMovement = go2.GetComponent<PlayerMovement>();
+		playerMovement = GameObject.Find("PlayerMovement-FeetPos").GetComponent<PlayerMovement>();
 		
 		currentPushForce = playerMovement.pushForce;
 		

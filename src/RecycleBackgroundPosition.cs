@@ -11,8 +11,7 @@ public class RecycleBackgroundPosition : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		GameObject go = GameObject.Find("PlayerMovement-FeetPos");
-		playerMovement = go.GetComponent<PlayerMovement>();
+		playerMovement = GameObject.Find("PlayerMovement-FeetPos").GetComponent<PlayerMovement>();
 	}
 	
 	// Update is called once per frame

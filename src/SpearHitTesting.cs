@@ -22,15 +22,12 @@ public class SpearHitTesting : MonoBehaviour
 	
 	void Start () 
 	{
-		GameObject go1 = GameObject.Find("FloorManager");
-		GameObject go2 = GameObject.Find("PlayerMovement-FeetPos");
-		
 		// The spear root is two levels up. The Destroy calls below remove that whole object, not
 		// just this child.
 		moveSidewaysSpear = transform.parent.parent.gameObject.GetComponent<MoveSidewaysSpear>();
 		
-		floorManager = go1.GetComponent<FloorManager>();
-		playerMovement = go2.GetComponent<PlayerMovement>();
+		floorManager = GameObject.Find("FloorManager").GetComponent<FloorManager>();
+		playerMovement = GameObject.Find("PlayerMovement-FeetPos").GetComponent<PlayerMovement>();
 	}
 	
 	void Update () 

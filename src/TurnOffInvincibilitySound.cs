@@ -9,8 +9,7 @@ public class TurnOffInvincibilitySound : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		var playerMovementGoName = GameObject.Find("PlayerMovement-FeetPos");
-		playerMovement = playerMovementGoName.GetComponent<PlayerMovement>();
+		playerMovement = GameObject.Find("PlayerMovement-FeetPos").GetComponent<PlayerMovement>();
 	}
 	
 	
