@@ -1467,7 +1467,7 @@ public class GameWindow : Window
 			// unlock. If not, it offers the shop, and Yes opens the in-app purchase screen.
 			if(ableToBuy) {
 				charNameOnWoodenDialogBox.text = "Unlock " + characterType.nameOfChar + "?";
-				charCostOnWoodenDialogBox.text = string.Empty + characterType.cost + " coins";
+				charCostOnWoodenDialogBox.text = characterType.cost + " coins";
 				resizeNameText.ResizeCheck();
 			} else {
 				charNameOnWoodenDialogBox.text = "Not enough coins!";
@@ -2103,7 +2103,7 @@ public class GameWindow : Window
 	/// </summary>
 	public void ActivateGameOverScreen()
 	{
-		if((bool)engagementsEnabled) {
+		if(engagementsEnabled) {
 			// The ping is sent at most once per install. The _HasDallenexPing flag is set right
 			// after starting it, before the request has finished. The best score must be strictly
 			// above scoreReqToPingDallenex (200 by default).
@@ -2236,7 +2236,7 @@ public class GameWindow : Window
 					unlockButton[i].SetActiveRecursively(true);
 				}
 			}
-			highScoreTextStartScreen.text = string.Empty + Mathf.Round(PlayerPrefs.GetFloat("bestScore", 0));
+			highScoreTextStartScreen.text = Mathf.Round(PlayerPrefs.GetFloat("bestScore", 0)).ToString();
 			
 			int characterNumber = (characterSelected + 2) / 2;
 			characterText.text = characterNumber + ".";
@@ -2333,8 +2333,8 @@ public class GameWindow : Window
 					dallenexOpponentScoreCalculator.timedGhostPlayer.header.pigsHit + 
 					dallenexOpponentScoreCalculator.timedGhostPlayer.header.dollsSpeared) * playerMovement.balloonCoins).ToString();
 					opponentBirdBonusText.text = dallenexOpponentScoreCalculator.timedGhostPlayer.header.birdBonus.ToString();
-					opponentDistanceText.text = Mathf.Round((float)dallenexOpponentScoreCalculator.timedGhostPlayer.header.distanceTravelled).ToString();
-					opponentPigBonusText.text = Mathf.Round((float)dallenexOpponentScoreCalculator.timedGhostPlayer.header.pigBonus).ToString();
+					opponentDistanceText.text = Mathf.Round(dallenexOpponentScoreCalculator.timedGhostPlayer.header.distanceTravelled).ToString();
+					opponentPigBonusText.text = Mathf.Round(dallenexOpponentScoreCalculator.timedGhostPlayer.header.pigBonus).ToString();
 					} else {
 						opponentTotalCoinsThisPlayText.text = "0";
 						opponentBalloonBonusText.text = "0";
@@ -2438,7 +2438,7 @@ public class GameWindow : Window
 				totalCoinsThisPlaySPText.Commit();
 			}
 			
-			highScoreText.text = string.Empty + Mathf.Round(PlayerPrefs.GetFloat("bestScore"));
+			highScoreText.text = Mathf.Round(PlayerPrefs.GetFloat("bestScore")).ToString();
 			
 			highScoreText.Commit();	
 			

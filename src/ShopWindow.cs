@@ -238,11 +238,11 @@ public class ShopWindow : MonoBehaviour
                 this.titleOnWoodenDialogBox.text = "Purchase " + currentUpgradeSelected.nameOfUpgrade + "?";
                 if (gems)
                 {
-                    this.costOnWoodenDialogBox.text = string.Empty + currentUpgradeSelected.cost + " gems";
+                    this.costOnWoodenDialogBox.text = currentUpgradeSelected.cost + " gems";
                 }
                 else
                 {
-                    this.costOnWoodenDialogBox.text = string.Empty + currentUpgradeSelected.cost + " coins";
+                    this.costOnWoodenDialogBox.text = currentUpgradeSelected.cost + " coins";
                 }
             }
             else
