@@ -5,10 +5,6 @@ public class AlertGroupDefinition : IJSONEntity
 	public string message = string.Empty;
 	public string[] buttons = new string[0];
 
-	public AlertGroupDefinition()
-	{
-	}
-
 	public void PopulateFromJSON(JSONWrapper json)
 	{
 		json.Get("name", ref name);

@@ -7,8 +7,6 @@ public class DallenexOverlayTest : Window {
     public InputElement dallenexBtn;
     public InputElement textureProfilerBtn;
 
-    public DallenexOverlayTest() { }
-
     void OnEnable() {
         dallenexBtn.inputAction += OpenDallenex;
         textureProfilerBtn.inputAction += UpdateTextureProfiler;

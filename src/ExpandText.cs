@@ -15,7 +15,7 @@ public class ExpandText : MonoBehaviour {
 	/// </summary>
 	IEnumerator TextAnim()
 	{
-		float timeStarted = Time.timeSinceLevelLoad;;
+		float timeStarted = Time.timeSinceLevelLoad;
 		
 		while( timeStarted + animTime > Time.timeSinceLevelLoad )
 		{

@@ -101,7 +101,6 @@ public class GameLoadingWindow : Window {
         _upgradeExtraSpear = upgradeExtraSpear;
         _upgradeLavaBoots = upgradeLavaBoots;
         _upgradeMagicSpear = upgradeMagicSpear;
-        return;
     }
 
     public void ResurrectingSinglePlayer()

@@ -417,7 +417,6 @@ public class GameWindow : Window
 		
 		rightButtonSprite.color = new Color(1.0f, 1.0f, 1.0f, startBtnA);
 		leftButtonSprite.color = new Color(1.0f, 1.0f, 1.0f, startBtnA);
-		rightButtonSprite.color = new Color(1.0f, 1.0f, 1.0f, startBtnA);
 		
 		// Characters 0 and 1 (the first male/female pair) are always marked unlocked, on every
 		// setup.
@@ -824,9 +823,6 @@ public class GameWindow : Window
 		}
 		for(int i=0;i<gameOverGui.Length;i++){
 			gameOverGui[i].SetActiveRecursively(false);
-		}
-		for(int i=0;i<gameOverGuiSinglePlayer.Length;i++){
-			gameOverGuiSinglePlayer[i].SetActiveRecursively(false);
 		}
 		for(int i=0;i<gameOverGuiSinglePlayer.Length;i++){
 			gameOverGuiSinglePlayer[i].SetActiveRecursively(false);
