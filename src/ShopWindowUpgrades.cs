@@ -38,7 +38,7 @@ public class ShopWindowUpgrades : ShopWindow
     // The keys IndividualUpgradeButton reads for an upgrade owned for good.
     private static string[] unlimKeys = { "birdUpgrade", "heartUpgrade", "pigUpgrade", "voodooUpgrade", "extraSpear", "lavaBoots", "magicSpear" };
 
-    private bool[] chosenUpgrades = new bool[7];
+    private bool[] chosenUpgrades = new bool[ShopWindowUpgrades.singleTypes.Length];
 
     private int upgradeOffered;
 

@@ -6,7 +6,7 @@ public class StartSpearFunctionsInPM : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Presumably called by an animation event; it clears the spear-in-air flag and destroys the
+	/// Called by an animation event; it clears the spear-in-air flag and destroys the
 	/// parent object.
 	/// </summary>
 	void AfterSpearFlownOffScreenActivator(){
