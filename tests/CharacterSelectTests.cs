@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The game window scene of jobs 9-11: GameWindow started by SetupGameWindow, with the shop screens,
+// The game window scene: GameWindow started by SetupGameWindow, with the shop screens,
 // character manager and blank run parts the scene wires into it.
 public abstract class GameWindowTest : HostTest
 {
@@ -69,7 +69,7 @@ public abstract class GameWindowTest : HostTest
 		EngineHost.Step(2);
 	}
 
-	// A run part this job does not run: present, never woken.
+	// A run part these tests do not run: present, never woken.
 	static T Blank<T>() where T : Component
 	{
 		GameObject go = new GameObject(typeof(T).Name);
